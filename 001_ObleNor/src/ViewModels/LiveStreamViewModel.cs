@@ -1,0 +1,12 @@
+namespace ObleNor.ViewModels
+{
+    /// <summary>
+    /// Holds no state; the page is bound to a view model with nothing in it.
+    /// </summary>
+    class LiveStreamViewModel : BaseViewModel
+    {
+        public LiveStreamViewModel()
+        {
+        }
+    }
+}

@@ -1,0 +1,94 @@
+using FFImageLoading.Forms;
+using Xamarin.Forms;
+
+namespace ObleNor.Views
+{
+    public partial class DisenadoresPage
+    {
+        #region Private Methods
+
+        /// <summary>
+        /// Builds the cell view for one list entry; bindings resolve against a wrapper exposing
+        /// Item and Index, not against the designer itself.
+        /// </summary>
+        private object LoadDataTemplate()
+        {
+            var grid = new Grid
+            {
+                RowDefinitions = {new RowDefinition {Height = (GridLength) new GridLengthTypeConverter().ConvertFromInvariantString("*")},
+                    new RowDefinition {Height = (GridLength) new GridLengthTypeConverter().ConvertFromInvariantString("30")}},
+                Margin = new Thickness(0, 0, 0, 10)
+            };
+            var image = new CachedImage
+            {
+                VerticalOptions = LayoutOptions.Start,
+                Aspect = Aspect.AspectFit
+            };
+            image.SetValue(Grid.RowProperty, 0);
+            image.SetBinding(CachedImage.SourceProperty, new Binding("Item.Boceto"));
+            // Margin depends on the entry's position in the flow row, via the Index of the
+            // wrapper.
+            image.SetBinding(View.MarginProperty, new Binding("Index", converter: (IValueConverter) GetResource("ItemIndexToMarginConverter")));
+            // Height comes from the page's context so all images share one height.
+            image.SetBinding(VisualElement.HeightRequestProperty, new Binding("BindingContext.ImageHeightRequest", source: this.FindByName<object>("page")));
+            image.LoadingPlaceholder = (ImageSource) new FFImageLoading.Forms.ImageSourceConverter().ConvertFromInvariantString("nodisponible_v.jpg");
+            image.SetBinding(CachedImage.CacheDurationProperty, new Binding("ImageCacheDuration"));
+            grid.Children.Add(image);
+
+            var headerGrid = new Grid
+            {
+                ColumnDefinitions =
+                {
+                    new ColumnDefinition {Width = (GridLength) new GridLengthTypeConverter().ConvertFromInvariantString("*")},
+                    new ColumnDefinition {Width = (GridLength) new GridLengthTypeConverter().ConvertFromInvariantString("Auto")}
+                }
+            };
+            headerGrid.SetValue(Grid.RowProperty, 1);
+
+            var labelName = new Label
+            {
+                Style = (Style) GetResource("DisenadorNombreMiniLabelStyle"),
+                Margin = new Thickness(10, 0, 0, 0)
+            };
+            labelName.SetBinding(Label.TextProperty, new Binding("Item", converter: (IValueConverter) GetResource("DisenadorNombreCompletoConverter")));
+            labelName.SetValue(Grid.ColumnProperty, 0);
+            headerGrid.Children.Add(labelName);
+
+            var star = new Image
+            {
+                HeightRequest = 20,
+                Margin = new Thickness(0, 0, 5, 0),
+                HorizontalOptions = LayoutOptions.End
+            };
+            // The star image is derived from the designer's ID through the converter; the binding
+            // only updates when Item.ID changes.
+            star.SetBinding(Image.SourceProperty, new Binding("Item.ID", converter: (IValueConverter) GetResource("DisenadorFavoritoToImageConverter")));
+            star.SetValue(Grid.ColumnProperty, 1);
+            var tap = new TapGestureRecognizer();
+            // The cell's context is the wrapper, so the command is read from the page's
+            // BindingContext through the element named "page".
+            tap.SetBinding(TapGestureRecognizer.CommandProperty, new Binding("BindingContext.FavoritoCommand", source: this.FindByName<object>("page")));
+            // Passes the whole wrapper as parameter, so the command receives Item and Index rather
+            // than just the designer.
+            tap.SetBinding(TapGestureRecognizer.CommandParameterProperty, new Binding("."));
+            star.GestureRecognizers.Add(tap);
+            headerGrid.Children.Add(star);
+            grid.Children.Add(headerGrid);
+            
+            return grid;
+        }
+
+        /// <summary>
+        /// Looks in the page's own resources first and falls back to the application's; the
+        /// fallback indexer throws if the key is absent there too.
+        /// </summary>
+        private object GetResource(string key)
+        {
+            if (Resources != null && Resources.TryGetValue(key, out var value))
+                return value;
+            return Application.Current.Resources[key];
+        }
+
+        #endregion
+    }
+}
