@@ -84,7 +84,7 @@ namespace ObleNor
                 // Only two cultures: English when the setting says not Spanish, otherwise Spanish.
                 CultureInfo cultureInfo = Config.Settings.Current.IsNotSpanish ? new CultureInfo("en") : new CultureInfo("es");
 
-                Resources.AppResources.Culture = cultureInfo;
+                ObleNor.Resources.AppResources.Culture = cultureInfo;
                 globalizationService.SetLocale(cultureInfo);
             }
         }

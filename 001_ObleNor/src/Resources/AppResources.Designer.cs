@@ -275,6 +275,12 @@ namespace ObleNor.Resources {
             }
         }
         
+        internal static string SECCION_MBFWM {
+            get {
+                return ResourceManager.GetString("SECCION_MBFWM", resourceCulture);
+            }
+        }
+        
         internal static string SECCION_PELSALIN {
             get {
                 return ResourceManager.GetString("SECCION_PELSALIN", resourceCulture);

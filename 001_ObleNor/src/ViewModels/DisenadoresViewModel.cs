@@ -403,6 +403,11 @@ namespace ObleNor.ViewModels
         }
         #endregion
 
+        /// <summary>
+        /// The section of the tab that is shown: 0, 1 or 2, in the order of the tabs.
+        /// </summary>
+        public int IndexItemCategory { get; set; }
+
         bool _isRefreshing;
         public bool IsRefreshing
         {

@@ -1,7 +1,5 @@
 using ObleNor.Extensions;
-using ObleNor.Localization;
 using ObleNor.Models;
-using ObleNor.Models.Enums;
 using ObleNor.Resources;
 using ObleNor.Services;
 using System;

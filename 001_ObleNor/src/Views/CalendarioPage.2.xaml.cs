@@ -10,11 +10,9 @@ using ObleNor.MarkupExtensions;
 using ObleNor.TemplatesSelector;
 
 using ObleNor.Services;
-using ObleNor.Properties;
 
 namespace ObleNor.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class CalendarioPage : ViewPageBase
     {
         #region layout
@@ -172,8 +170,8 @@ namespace ObleNor.Views
 
             var nameScope = new NameScope();
             NameScope.SetNameScope(this, nameScope);
-            nameScope.RegisterName("page", this);
-            nameScope.RegisterName("TabViewCalendario", tabView);
+            ((INameScope)nameScope).RegisterName("page", this);
+            ((INameScope)nameScope).RegisterName("TabViewCalendario", tabView);
             page = this;
             TabViewCalendario = tabView;
 
@@ -209,16 +207,6 @@ namespace ObleNor.Views
             return listView;
         }
 
-        private object FindStaticResource(string key)
-        {
-            // Page-level resources win over application ones; a key found in neither makes the
-            // application dictionary indexer throw.
-            if (Resources != null && Resources.TryGetValue(key, out object value))
-                return value;
-
-            return Application.Current.Resources[key];
-        }
-
         private static string TranslateText(string key)
         {
             // ProvideValue gets a null service provider, so the extension must not depend on one.
@@ -226,85 +214,5 @@ namespace ObleNor.Views
         }
 
         #endregion
-
-        #region overrides
-
-        /// <summary>
-        /// Load plugin when page appears.
-        /// </summary>
-        /// <remarks>
-        /// Overriden for lazy-loading of tabs. Preventing that on opening the app
-        /// it's going to load every tab before the current one even if the user has not tapped
-        /// on the other tabs.
-        /// This have to be done on code because binding on XAML does not work.
-        /// </remarks>
-        /// <seealso cref="TabViewCalendario"/>
-        /// <seealso cref="Content.ItemSource"/>
-
-        protected override
-        void OnAppearing()
-		{
-			// Tabs and counters are filled only on the first appearance; later appearances only
-			// rebind the view model.
-			if (TabViewCalendario.Items.Count == 0)
-			{
-				_viewModel.SessionInfo.IndexCalendarioMarca = CarteleraService.Instance.IndexMarcaAsistencia;
-				foreach (TabItem tabItem in _viewModel.Content.ItemsSource as System.Collections.ObjectModel.ObservableCollection<TabItem>)
-				{
-					TabViewCalendario.Items.Add(tabItem);
-				}
-				AsistenciasCollectionElementsCounter.InitializeSingletones(_viewModel.CitasPELSALINGlobal.Collection, _viewModel.CitasOFFGlobal.Collection,_viewModel.CitasEGOGlobal.Collection);
-			}
-			// The binding context is set after the tabs exist so their bindings resolve against
-			// the filled collections.
-			this.BindingContext = _viewModel;
-
-			base.OnAppearing();
-		}
-
-		/// <summary>
-		///     Handlers, dynamically generated on XAML, need to be deselected after the event is triggered.
-		/// </summary>
-		/// <param name="sender">Reference to the triggered object, itémSelected on this page</param>
-		/// <param name="e">Arguments related to the event, will be null everytime.</param>
-		private async void HandlerSelected(object sender, SelectedItemChangedEventArgs e)
-		{
-			await ItemClickAction.DeselecterListViewItem(sender,e);			
-		}
-
-		private void TabViewControl_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
-		{
-			if(e.PropertyName == TabViewControl.SelectedIndexProperty.PropertyName)
-			{
-				// Cuando aparece te la pestaña NewzEGO repetirá el último valor
-
-				if (TabViewCalendario.SelectedIndex== CarteleraService.Instance.IndexMarcaAsistencia)
-				{
-					// Zero means no stored candidature, so the refresh is skipped but the cache is
-					// still filled.
-					double idCandidatura = UserSessionService.Instance.IdCandidaturaAsistenciaCalendario;
-
-					if (idCandidatura != 0)
-						UserActionsService.Instance.RefrescarDatosCalendarioPorIdCandidatura(idCandidatura);
-
-					idCandidatura = UserActionsService.Instance.RellenarCache(idCandidatura);
-
-					// A result of zero or less leaves the stored id unchanged.
-					if (idCandidatura > 0)
-						UserSessionService.Instance.IdCandidaturaAsistenciaCalendario = idCandidatura;
-
-					// Resetting to -1 makes this block run once per marked tab; a selected index
-					// is never -1.
-					CarteleraService.Instance.IndexMarcaAsistencia = -1;
-
-					if (_viewModel.SessionInfo.IndexCalendarioMarca == 1)
-					{
-						TabViewCalendario.SelectedIndex = 0;
-					}
-
-				}
-			}
-		}
-		#endregion
-	}
+    }
 }

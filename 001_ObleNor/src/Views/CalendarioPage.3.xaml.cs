@@ -5,10 +5,6 @@ namespace ObleNor.Views
     using global::Xamarin.Forms.Xaml;
     using ObleNor.Base;
     using ObleNor.Config;
-    using ObleNor.Core;
-    using ObleNor.Core.Entities;
-    using ObleNor.Core.ObjectValues;
-    using ObleNor.Modules;
     using ObleNor.ViewModels;
     using SQLite;
     using System;

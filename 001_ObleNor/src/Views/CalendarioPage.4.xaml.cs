@@ -5,7 +5,6 @@ using Xamarin.Forms.Xaml;
 
 namespace ObleNor.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class CalendarioPage : ViewPageBase
     {
         private DataTemplate CreateCitaTemplate()

@@ -4,7 +4,6 @@ using Xamarin.Forms.Xaml;
 
 namespace ObleNor.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class CalendarioPage : ViewPageBase
     {
         /// <summary>
@@ -38,19 +37,6 @@ namespace ObleNor.Views
 
                 return new ViewCell { View = layout };
             });
-        }
-
-        /// <summary>
-        /// Looks in the page's own resources before the application's, so a page-level entry
-        /// overrides an app-wide one with the same key. Returns null when neither has the key.
-        /// </summary>
-        private object FindResource(string key)
-        {
-            if (Resources != null && Resources.TryGetValue(key, out var value))
-                return value;
-            if (Application.Current?.Resources != null && Application.Current.Resources.TryGetValue(key, out value))
-                return value;
-            return null;
         }
     }
 }

@@ -14,6 +14,12 @@ namespace ObleNor.Views
 {
     public partial class DisenadorDetallePage : ViewPageBase
     {
+        private ViewPageBase page;
+        private TabViewControl TabViewControlDisenador;
+        private StackLayout StackLayoutColeccionDisenador;
+        private CustomFlowListView FlowListViewColeccionDisenador;
+        private VideoPlayer VideoPlayerDisenador;
+
         /// <summary>
         /// Builds the page in code: loading indicator bound to IsBusy, content hidden via inverted
         /// IsBusy; page-level resources first, else application resources.

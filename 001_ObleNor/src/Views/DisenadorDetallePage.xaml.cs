@@ -1,3 +1,4 @@
+using ObleNor.Helpers;
 using ObleNor.ViewModels;
 using System;
 using Xamarin.Forms;
@@ -18,7 +19,17 @@ namespace ObleNor.Views
 
         public DisenadorDetallePage()
         {
-            InitializeComponent();
+            try
+            {
+                // The page is built in code, so layout and binding-setup errors surface here.
+                InitializeComponent();
+            }
+            catch (Exception ex)
+            {
+                ex.TrackError();
+                // Rethrow after logging so a broken page never reaches the caller half-built.
+                throw;
+            }
 
             _context = BindingContext as DisenadorDetalleViewModel;
 

@@ -2,9 +2,8 @@ using ObleNor.ViewModels;
 using System;
 using ObleNor.Base;
 using ObleNor.Models;
+using ObleNor.Services;
 using Xamarin.Forms;
-using ObleNor.Utils;
-using ObleNor.Services.Impl;
 using DLToolkit.Forms.Controls;
 using System.ComponentModel;
 using Xam.Plugin.TabView;
@@ -12,6 +11,7 @@ using ObleNor.Converters;
 using ObleNor.MarkupExtensions;
 using ObleNor.Renderers;
 using ObleNor.Views.Controls;
+using Xamarin.Forms.Internals;
 using Xamarin.Forms.Xaml;
 
 namespace ObleNor.Views
@@ -38,16 +38,6 @@ namespace ObleNor.Views
         private CustomFlowListView FlowListViewSAMSUNGEGO_Bottom;
         #endregion
 
-        #region Constructor/Destructor
-        public DisenadoresPage()
-        {
-            InitializeComponent();
-            // The bindings set up while the page is built resolve only once this context is
-            // assigned.
-            BindingContext = new DisenadoresViewModel();
-        }
-        #endregion
-
         #region Diseño
         /// <summary>
         /// Converters go into Resources before any GetStaticResource call, so those lookups can
@@ -64,6 +54,10 @@ namespace ObleNor.Views
             Resources.Add("BoolInvertConverter", boolInvertConverter);
 
             page = this;
+            // The tile templates find the page by this name.
+            var nameScope = new NameScope();
+            NameScope.SetNameScope(this, nameScope);
+            ((INameScope)nameScope).RegisterName("page", this);
             BackgroundColor = (Color)GetStaticResource("PageBackgroundColor");
             NavigationPage.SetTitleView(this, CreateTitleView());
 
@@ -246,13 +240,16 @@ namespace ObleNor.Views
         public void TabViewControl_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
             // The tab control raises PropertyChanged for many properties, and only a tab switch
-            // should update the view model.
-            if (e.PropertyName == "SelectedIndex")
+            // should update the view model. Each change of the selected tab is logged as a
+            // separate screen view.
+            if (e.PropertyName == "SelectedTabIndex")
             {
+                LocatorBase.Resolve<IAnalyticsService>().LogEvent("screen_view");
+
                 var viewModel = this.BindingContext as DisenadoresViewModel;
                 // Mirrors the selected tab into the view model so it knows which section (0, 1 or
                 // 2, in the order the tabs are added) is active.
-                viewModel.IndexItemCategory = TabViewDisenadores.SelectedIndex;
+                viewModel.IndexItemCategory = TabViewDisenadores.SelectedTabIndex;
             }
         }
         #endregion

@@ -8,8 +8,12 @@ namespace ObleNor.Views
 {
 	public partial class DisenadoresPage : ViewPageBase
 	{
-		private sealed partial class n
+		private sealed partial class DisenadorMBFWMTopTemplate
 		{
+			internal DisenadoresPage root;
+
+			object[] parentValues => new object[] { root };
+
 			internal object LoadDataTemplate()
 			{
 				// Returns null when no parent has a name scope containing "page", and the

@@ -7,75 +7,80 @@ namespace ObleNor.Views
     {
         #region Private Methods
 
-        /// <summary>
-        /// Builds the cell view for one list entry; bindings resolve against a wrapper exposing
-        /// Item and Index, not against the designer itself.
-        /// </summary>
-        private object LoadDataTemplate()
+        private sealed class DisenadorMBFWMBottomTemplate
         {
-            var grid = new Grid
-            {
-                RowDefinitions = {new RowDefinition {Height = (GridLength) new GridLengthTypeConverter().ConvertFromInvariantString("*")},
-                    new RowDefinition {Height = (GridLength) new GridLengthTypeConverter().ConvertFromInvariantString("30")}},
-                Margin = new Thickness(0, 0, 0, 10)
-            };
-            var image = new CachedImage
-            {
-                VerticalOptions = LayoutOptions.Start,
-                Aspect = Aspect.AspectFit
-            };
-            image.SetValue(Grid.RowProperty, 0);
-            image.SetBinding(CachedImage.SourceProperty, new Binding("Item.Boceto"));
-            // Margin depends on the entry's position in the flow row, via the Index of the
-            // wrapper.
-            image.SetBinding(View.MarginProperty, new Binding("Index", converter: (IValueConverter) GetResource("ItemIndexToMarginConverter")));
-            // Height comes from the page's context so all images share one height.
-            image.SetBinding(VisualElement.HeightRequestProperty, new Binding("BindingContext.ImageHeightRequest", source: this.FindByName<object>("page")));
-            image.LoadingPlaceholder = (ImageSource) new FFImageLoading.Forms.ImageSourceConverter().ConvertFromInvariantString("nodisponible_v.jpg");
-            image.SetBinding(CachedImage.CacheDurationProperty, new Binding("ImageCacheDuration"));
-            grid.Children.Add(image);
+            internal DisenadoresPage root;
 
-            var headerGrid = new Grid
+            /// <summary>
+            /// Builds the cell view for one list entry; bindings resolve against a wrapper exposing
+            /// Item and Index, not against the designer itself.
+            /// </summary>
+            internal object LoadDataTemplate()
             {
-                ColumnDefinitions =
+                var grid = new Grid
                 {
-                    new ColumnDefinition {Width = (GridLength) new GridLengthTypeConverter().ConvertFromInvariantString("*")},
-                    new ColumnDefinition {Width = (GridLength) new GridLengthTypeConverter().ConvertFromInvariantString("Auto")}
-                }
-            };
-            headerGrid.SetValue(Grid.RowProperty, 1);
+                    RowDefinitions = {new RowDefinition {Height = (GridLength) new GridLengthTypeConverter().ConvertFromInvariantString("*")},
+                        new RowDefinition {Height = (GridLength) new GridLengthTypeConverter().ConvertFromInvariantString("30")}},
+                    Margin = new Thickness(0, 0, 0, 10)
+                };
+                var image = new CachedImage
+                {
+                    VerticalOptions = LayoutOptions.Start,
+                    Aspect = Aspect.AspectFit
+                };
+                image.SetValue(Grid.RowProperty, 0);
+                image.SetBinding(CachedImage.SourceProperty, new Binding("Item.Boceto"));
+                // Margin depends on the entry's position in the flow row, via the Index of the
+                // wrapper.
+                image.SetBinding(View.MarginProperty, new Binding("Index", converter: (IValueConverter) root.GetResource("ItemIndexToMarginConverter")));
+                // Height comes from the page's context so all images share one height.
+                image.SetBinding(VisualElement.HeightRequestProperty, new Binding("BindingContext.ImageHeightRequest", source: root.FindByName<object>("page")));
+                image.LoadingPlaceholder = (ImageSource) new FFImageLoading.Forms.ImageSourceConverter().ConvertFromInvariantString("nodisponible_v.jpg");
+                image.SetBinding(CachedImage.CacheDurationProperty, new Binding("ImageCacheDuration"));
+                grid.Children.Add(image);
 
-            var labelName = new Label
-            {
-                Style = (Style) GetResource("DisenadorNombreMiniLabelStyle"),
-                Margin = new Thickness(10, 0, 0, 0)
-            };
-            labelName.SetBinding(Label.TextProperty, new Binding("Item", converter: (IValueConverter) GetResource("DisenadorNombreCompletoConverter")));
-            labelName.SetValue(Grid.ColumnProperty, 0);
-            headerGrid.Children.Add(labelName);
+                var headerGrid = new Grid
+                {
+                    ColumnDefinitions =
+                    {
+                        new ColumnDefinition {Width = (GridLength) new GridLengthTypeConverter().ConvertFromInvariantString("*")},
+                        new ColumnDefinition {Width = (GridLength) new GridLengthTypeConverter().ConvertFromInvariantString("Auto")}
+                    }
+                };
+                headerGrid.SetValue(Grid.RowProperty, 1);
 
-            var star = new Image
-            {
-                HeightRequest = 20,
-                Margin = new Thickness(0, 0, 5, 0),
-                HorizontalOptions = LayoutOptions.End
-            };
-            // The star image is derived from the designer's ID through the converter; the binding
-            // only updates when Item.ID changes.
-            star.SetBinding(Image.SourceProperty, new Binding("Item.ID", converter: (IValueConverter) GetResource("DisenadorFavoritoToImageConverter")));
-            star.SetValue(Grid.ColumnProperty, 1);
-            var tap = new TapGestureRecognizer();
-            // The cell's context is the wrapper, so the command is read from the page's
-            // BindingContext through the element named "page".
-            tap.SetBinding(TapGestureRecognizer.CommandProperty, new Binding("BindingContext.FavoritoCommand", source: this.FindByName<object>("page")));
-            // Passes the whole wrapper as parameter, so the command receives Item and Index rather
-            // than just the designer.
-            tap.SetBinding(TapGestureRecognizer.CommandParameterProperty, new Binding("."));
-            star.GestureRecognizers.Add(tap);
-            headerGrid.Children.Add(star);
-            grid.Children.Add(headerGrid);
+                var labelName = new Label
+                {
+                    Style = (Style) root.GetResource("DisenadorNombreMiniLabelStyle"),
+                    Margin = new Thickness(10, 0, 0, 0)
+                };
+                labelName.SetBinding(Label.TextProperty, new Binding("Item", converter: (IValueConverter) root.GetResource("DisenadorNombreCompletoConverter")));
+                labelName.SetValue(Grid.ColumnProperty, 0);
+                headerGrid.Children.Add(labelName);
+
+                var star = new Image
+                {
+                    HeightRequest = 20,
+                    Margin = new Thickness(0, 0, 5, 0),
+                    HorizontalOptions = LayoutOptions.End
+                };
+                // The star image is derived from the designer's ID through the converter; the binding
+                // only updates when Item.ID changes.
+                star.SetBinding(Image.SourceProperty, new Binding("Item.ID", converter: (IValueConverter) root.GetResource("DisenadorFavoritoToImageConverter")));
+                star.SetValue(Grid.ColumnProperty, 1);
+                var tap = new TapGestureRecognizer();
+                // The cell's context is the wrapper, so the command is read from the page's
+                // BindingContext through the element named "page".
+                tap.SetBinding(TapGestureRecognizer.CommandProperty, new Binding("BindingContext.FavoritoCommand", source: root.FindByName<object>("page")));
+                // Passes the whole wrapper as parameter, so the command receives Item and Index rather
+                // than just the designer.
+                tap.SetBinding(TapGestureRecognizer.CommandParameterProperty, new Binding("."));
+                star.GestureRecognizers.Add(tap);
+                headerGrid.Children.Add(star);
+                grid.Children.Add(headerGrid);
             
-            return grid;
+                return grid;
+            }
         }
 
         /// <summary>

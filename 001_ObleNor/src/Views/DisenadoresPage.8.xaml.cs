@@ -10,8 +10,11 @@ namespace ObleNor.Views
 	public partial class DisenadoresPage : ViewPageBase
 	{
 
-		private sealed partial class p
+		private sealed partial class DisenadorOFFTopTemplate
 		{
+			internal DisenadoresPage root;
+
+			object[] parentValues => new object[] { root };
 
 			internal object LoadDataTemplate ()
 			{

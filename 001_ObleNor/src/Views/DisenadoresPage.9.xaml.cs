@@ -5,95 +5,99 @@ using Xamarin.Forms.Xaml;
 
 namespace ObleNor.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class DisenadoresPage : ViewPageBase
     {
         #region @@ DataTemplate @@
 
-        /// <summary>
-        /// Builds the designer cell in code: sketch image in a star-sized top row, then a fixed
-        /// 30-unit row with the name and the favourite icon. Each call returns a new view tree.
-        /// </summary>
-        object LoadDataTemplate()
+        private sealed class DisenadorOFFBottomTemplate
         {
-            // Page resources win over application resources. A key found in neither makes the
-            // application indexer throw.
-            object FindResource(string key)
+            internal DisenadoresPage root;
+
+            /// <summary>
+            /// Builds the designer cell in code: sketch image in a star-sized top row, then a fixed
+            /// 30-unit row with the name and the favourite icon. Each call returns a new view tree.
+            /// </summary>
+            internal object LoadDataTemplate()
             {
-                if (Resources != null && Resources.TryGetValue(key, out var value))
-                    return value;
-                return Application.Current.Resources[key];
+                // Page resources win over application resources. A key found in neither makes the
+                // application indexer throw.
+                object FindResource(string key)
+                {
+                    if (root.Resources != null && root.Resources.TryGetValue(key, out var value))
+                        return value;
+                    return Application.Current.Resources[key];
+                }
+
+                var boceto = new CachedImage
+                {
+                    VerticalOptions = LayoutOptions.Start,        // para respetar el margen izq (sin esto el layout lo expande para que ocupe todo el ancho)
+                    Aspect = Aspect.AspectFit,
+                    LoadingPlaceholder = "nodisponible_v.jpg",
+                };
+                Grid.SetRow(boceto, 0);
+                boceto.SetBinding(CachedImage.SourceProperty, new Binding("Item.Boceto"));
+                boceto.SetBinding(View.MarginProperty, new Binding("Index", converter: (IValueConverter)FindResource("ItemIndexToMarginConverter")));
+                // Bound to the page's own BindingContext, not the cell's, so every cell gets the same
+                // image height from the page view model.
+                boceto.SetBinding(VisualElement.HeightRequestProperty, new Binding("BindingContext.ImageHeightRequest", source: root));
+                // Cache duration is read from the cell's binding context, unlike the height above.
+                boceto.SetBinding(CachedImage.CacheDurationProperty, new Binding("ImageCacheDuration"));
+
+                // nombre disenador
+                var nombre = new Label
+                {
+                    Margin = new Thickness(10, 0, 0, 0),
+                    Style = (Style)FindResource("DisenadorNombreMiniLabelStyle"),
+                };
+                Grid.SetColumn(nombre, 0);
+                nombre.SetBinding(Label.TextProperty, new Binding("Item", converter: (IValueConverter)FindResource("DisenadorNombreCompletoConverter")));
+
+                // boton favorito
+                var favoritoTap = new TapGestureRecognizer();
+                // The command also comes from the page view model. The parameter is the whole cell
+                // context, with Index and Item, not just Item.
+                favoritoTap.SetBinding(TapGestureRecognizer.CommandProperty, new Binding("BindingContext.FavoritoCommand", source: root));
+                favoritoTap.SetBinding(TapGestureRecognizer.CommandParameterProperty, new Binding(".")); // ie, disenadores.item
+
+                var favorito = new Image
+                {
+                    HorizontalOptions = LayoutOptions.End, Margin = new Thickness(0, 0, 5, 0),
+                    HeightRequest = 20,
+                };
+                Grid.SetColumn(favorito, 1);
+                // The icon is picked from Item.ID alone, so a favourite change shows only when this
+                // binding is re-evaluated.
+                favorito.SetBinding(Image.SourceProperty, new Binding("Item.ID", converter: (IValueConverter)FindResource("DisenadorFavoritoToImageConverter")));
+                favorito.GestureRecognizers.Add(favoritoTap);
+
+                // The star column takes the rest of the width and the auto column fits the icon, so a
+                // long name never pushes the icon off the cell.
+                var info = new Grid
+                {
+                    ColumnDefinitions = {
+                        new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) },
+                        new ColumnDefinition { Width = GridLength.Auto },
+                    },
+                    Children = {
+                        nombre,
+                        favorito,
+                    },
+                };
+                Grid.SetRow(info, 1);
+
+                return new Grid
+                {
+                    Margin = new Thickness(0, 0, 0, 10),
+                    RowDefinitions = {
+                        new RowDefinition { Height = new GridLength(1, GridUnitType.Star) },
+                        new RowDefinition { Height = new GridLength(30) },
+                    },
+                    Children = {
+                        boceto,
+                        info,
+                    },
+                };
             }
-
-            var boceto = new CachedImage
-            {
-                VerticalOptions = LayoutOptions.Start,        // para respetar el margen izq (sin esto el layout lo expande para que ocupe todo el ancho)
-                Aspect = Aspect.AspectFit,
-                LoadingPlaceholder = "nodisponible_v.jpg",
-            };
-            Grid.SetRow(boceto, 0);
-            boceto.SetBinding(CachedImage.SourceProperty, new Binding("Item.Boceto"));
-            boceto.SetBinding(View.MarginProperty, new Binding("Index", converter: (IValueConverter)FindResource("ItemIndexToMarginConverter")));
-            // Bound to the page's own BindingContext, not the cell's, so every cell gets the same
-            // image height from the page view model.
-            boceto.SetBinding(VisualElement.HeightRequestProperty, new Binding("BindingContext.ImageHeightRequest", source: this));
-            // Cache duration is read from the cell's binding context, unlike the height above.
-            boceto.SetBinding(CachedImage.CacheDurationProperty, new Binding("ImageCacheDuration"));
-
-            // nombre disenador
-            var nombre = new Label
-            {
-                Margin = new Thickness(10, 0, 0, 0),
-                Style = (Style)FindResource("DisenadorNombreMiniLabelStyle"),
-            };
-            Grid.SetColumn(nombre, 0);
-            nombre.SetBinding(Label.TextProperty, new Binding("Item", converter: (IValueConverter)FindResource("DisenadorNombreCompletoConverter")));
-
-            // boton favorito
-            var favoritoTap = new TapGestureRecognizer();
-            // The command also comes from the page view model. The parameter is the whole cell
-            // context, with Index and Item, not just Item.
-            favoritoTap.SetBinding(TapGestureRecognizer.CommandProperty, new Binding("BindingContext.FavoritoCommand", source: this));
-            favoritoTap.SetBinding(TapGestureRecognizer.CommandParameterProperty, new Binding(".")); // ie, disenadores.item
-
-            var favorito = new Image
-            {
-                HorizontalOptions = LayoutOptions.End, Margin = new Thickness(0, 0, 5, 0),
-                HeightRequest = 20,
-            };
-            Grid.SetColumn(favorito, 1);
-            // The icon is picked from Item.ID alone, so a favourite change shows only when this
-            // binding is re-evaluated.
-            favorito.SetBinding(Image.SourceProperty, new Binding("Item.ID", converter: (IValueConverter)FindResource("DisenadorFavoritoToImageConverter")));
-            favorito.GestureRecognizers.Add(favoritoTap);
-
-            // The star column takes the rest of the width and the auto column fits the icon, so a
-            // long name never pushes the icon off the cell.
-            var info = new Grid
-            {
-                ColumnDefinitions = {
-                    new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) },
-                    new ColumnDefinition { Width = GridLength.Auto },
-                },
-                Children = {
-                    nombre,
-                    favorito,
-                },
-            };
-            Grid.SetRow(info, 1);
-
-            return new Grid
-            {
-                Margin = new Thickness(0, 0, 0, 10),
-                RowDefinitions = {
-                    new RowDefinition { Height = new GridLength(1, GridUnitType.Star) },
-                    new RowDefinition { Height = new GridLength(30) },
-                },
-                Children = {
-                    boceto,
-                    info,
-                },
-            };
         }
 
         #endregion

@@ -1,5 +1,4 @@
 using ObleNor.Base;
-using ObleNor.Resources.Languages;
 using ObleNor.Services;
 using System;
 using System.ComponentModel;
@@ -207,16 +206,6 @@ namespace ObleNor.Views
             // neither message reaches this instance again.
             MessagingCenter.Unsubscribe<Tuple<int, int, int>>(this, "disenadoresagrupados");
             MessagingCenter.Unsubscribe<string>(this, "mostraranuncios");
-        }
-
-        void TabViewControl_PropertyChanged(object sender, PropertyChangedEventArgs e)
-        {
-            // Each change of the selected tab is logged as a separate screen view.
-            if (e.PropertyName == "SelectedTabIndex")
-            {
-                // Log
-                LocatorBase.Resolve<IAnalyticsService>().LogEvent("screen_view");
-            }
         }
     }
 }

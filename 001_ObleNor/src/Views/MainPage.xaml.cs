@@ -11,7 +11,7 @@ namespace ObleNor.Views
     public partial class MainPage : MasterDetailPage
     {
         /// <summary>
-        /// One NavigationPage per menu id, built once and reused, so each section keeps its
+        /// One TransitionNavigationPage per menu id, built once and reused, so each section keeps its
         /// navigation stack across switches.
         /// </summary>
         Dictionary<int, NavigationPage> MenuPages = new Dictionary<int, NavigationPage>();
@@ -41,28 +41,28 @@ namespace ObleNor.Views
                 switch (id)
                 {
                     case (int)MenuItemType.Disenadores:
-                        MenuPages.Add(id, new NavigationPage(new DisenadoresPage()));
+                        MenuPages.Add(id, new Renderers.Transition.TransitionNavigationPage(new DisenadoresPage()));
                         break;
                     case (int)MenuItemType.Calendario:
-                        MenuPages.Add(id, new NavigationPage(new CalendarioPage()));
+                        MenuPages.Add(id, new Renderers.Transition.TransitionNavigationPage(new CalendarioPage()));
                         break;
                     case (int)MenuItemType.LiveStream:
-                        MenuPages.Add(id, new NavigationPage(new LiveStreamPage()));
+                        MenuPages.Add(id, new Renderers.Transition.TransitionNavigationPage(new LiveStreamPage()));
                         break;
                     case (int)MenuItemType.StreetStyle:
-                        MenuPages.Add(id, new NavigationPage(new StreetStylePage()));
+                        MenuPages.Add(id, new Renderers.Transition.TransitionNavigationPage(new StreetStylePage()));
                         break;
                     case (int)MenuItemType.Noticias:
-                        MenuPages.Add(id, new NavigationPage(new NoticiasPage()));
+                        MenuPages.Add(id, new Renderers.Transition.TransitionNavigationPage(new NoticiasPage()));
                         break;
                     case (int)MenuItemType.Favoritos:
-                        MenuPages.Add(id, new NavigationPage(new FavoritosPage()));
+                        MenuPages.Add(id, new Renderers.Transition.TransitionNavigationPage(new FavoritosPage()));
                         break;
                     case (int)MenuItemType.EdicionesAnteriores:
-                        MenuPages.Add(id, new NavigationPage(new EdicionesAnterioresPage()));
+                        MenuPages.Add(id, new Renderers.Transition.TransitionNavigationPage(new EdicionesAnterioresPage()));
                         break;
                     case (int)MenuItemType.Configuracion:
-                        MenuPages.Add(id, new NavigationPage(new ConfiguracionPage()));
+                        MenuPages.Add(id, new Renderers.Transition.TransitionNavigationPage(new ConfiguracionPage()));
                         break;
                 }
             }
