@@ -64,7 +64,8 @@ namespace Android.App
 
         private void Render(Element element, string indent)
         {
-            if (element is VisualElement visual && !visual.IsVisible)
+            // An image with nothing to show has no size on a phone: nothing to see or tap.
+            if ((element is VisualElement visual && !visual.IsVisible) || (element is Image image && image.Source == null))
             {
                 return;
             }
@@ -92,8 +93,8 @@ namespace Android.App
                 case Button button:
                     Tappable(indent, "[" + button.Text + "]", button.IsEnabled ? () => ((IButtonController)button).SendClicked() : null);
                     return;
-                case Image image:
-                    Line(indent, ImageText(image.Source));
+                case Image picture:
+                    Line(indent, ImageText(picture.Source));
                     return;
                 case Switch toggle:
                     Tappable(indent, toggle.IsToggled ? "(on)" : "(off)", toggle.IsEnabled ? () => toggle.IsToggled = !toggle.IsToggled : null);
