@@ -105,6 +105,8 @@ namespace ObleNor.ViewModels
         {
             base.OnLoading();
             MessagingCenter.Unsubscribe<string>(this, "disenadorfavoritoid");
+            // The menu reuses this page, so favourites added since the last visit are read here.
+            GetFavoritos();
         }
     }
 }
