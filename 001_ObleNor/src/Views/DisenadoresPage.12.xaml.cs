@@ -21,7 +21,7 @@ namespace ObleNor.Views
 
 			/// <summary>
 			/// Builds one list cell. Its bindings are relative to the cell's own context ("Item",
-			/// "Index"), while the page's view model is reached through source: this.
+			/// "Index"), while the page's view model is reached through source: root.
 			/// </summary>
 			internal object LoadDataTemplate ()
 			{
