@@ -76,14 +76,6 @@ namespace ObleNor.Tests
             public void SetLocale(CultureInfo cultureInfo) { }
         }
 
-        sealed class InformacionStore : IDataStore<Informacion>
-        {
-            readonly Informacion informacion;
-            public InformacionStore(Informacion informacion) { this.informacion = informacion; }
-            public Task<Informacion> GetItemAsync(long id) => Task.FromResult(informacion);
-            public Task<IEnumerable<Informacion>> GetItemsAsync(bool forceRefresh = false) => Task.FromResult<IEnumerable<Informacion>>(new[] { informacion });
-        }
-
         [Theory]
         [InlineData(true)]
         [InlineData(false)]
@@ -92,7 +84,7 @@ namespace ObleNor.Tests
             Phone.Start();
             var opened = StandInDevice.OpenedUris.Count;
             var viewModel = StandInDevice.Invoke(() => new ConfiguracionViewModel(new NoGlobalization(),
-                new InformacionStore(loaded ? new Informacion { Fechas = "17" } : null)));
+                new FakeStore<Informacion>(loaded ? new Informacion { Fechas = "17" } : null)));
             Assert.False(viewModel.IsAvisoLegalReady || viewModel.IsPoliticaPrivacidadReady);
             StandInDevice.Invoke(() => viewModel.OpenURLCommand.Execute("AVISOLEGAL"));
             StandInDevice.Invoke(() => viewModel.OpenURLCommand.Execute("POLITICAPRIVACIDAD"));

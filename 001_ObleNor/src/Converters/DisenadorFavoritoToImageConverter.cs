@@ -21,7 +21,7 @@ namespace ObleNor.Converters
             }
 
             bool isFavorito = LocatorBase.Resolve<IFavoritosRepositoryService>().IsFavorito(id).Result;
-            return ImageSource.FromFile(isFavorito ? "favoritosi.png" : "favoritono.png");
+            return new FavoritoToImageConverter().Convert(isFavorito, targetType, parameter, culture);
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
