@@ -33,7 +33,7 @@ namespace ObleNor.Tests
 
             var viewModel = (CalendarioViewModel)page.BindingContext;
             StandInDevice.Invoke(() => viewModel.CitasOFFGrouped.Clear());
-            Section.Refresh(list => list.ItemsSource == viewModel.CitasOFFGrouped);
+            Section.Refresh();
             StandInDevice.WaitFor(() => viewModel.CitasOFFGrouped.Count == 3 && !viewModel.IsRefreshing);
 
             StandInDevice.Tap("Nora Belmar");
@@ -85,23 +85,9 @@ namespace ObleNor.Tests
             StandInDevice.WaitFor(() => ((DisenadorDetalleViewModel)page.BindingContext).Disenador?.ID == disenadorId);
         }
 
-        public static void Refresh(Func<ListView, bool> which)
+        public static void Refresh()
         {
-            StandInDevice.Invoke(() =>
-            {
-                var list = Descendants(StandInDevice.CurrentPage).OfType<ListView>().First(which);
-                list.RefreshCommand.Execute(null);
-            });
-        }
-
-        static IEnumerable<Element> Descendants(Element element)
-        {
-            foreach (var child in ((IElementController)element).LogicalChildren)
-            {
-                yield return child;
-                foreach (var descendant in Descendants(child))
-                    yield return descendant;
-            }
+            StandInDevice.Enter("pull");
         }
     }
 

@@ -31,7 +31,7 @@ namespace ObleNor.Tests
             Assert.Equal(cells, ((ICollection)Get(viewModel, "FotosIndexed")).Count);
 
             StandInDevice.Invoke(() => ((IList)Get(viewModel, "Fotos")).Clear());
-            Section.Refresh(list => true);
+            Section.Refresh();
             StandInDevice.WaitFor(() => ((IList)Get(viewModel, "Fotos")).Count == cells && !(bool)Get(viewModel, "IsRefreshing"));
 
             foreach (var (tap, full) in new[] { (tap1, full1), (tap2, full2) })

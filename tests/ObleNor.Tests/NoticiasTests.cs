@@ -18,7 +18,7 @@ namespace ObleNor.Tests
 
             var viewModel = (NoticiasViewModel)page.BindingContext;
             StandInDevice.Invoke(() => viewModel.Noticias.Clear());
-            Section.Refresh(list => true);
+            Section.Refresh();
             StandInDevice.WaitFor(() => viewModel.Noticias.Count == 3 && !viewModel.IsRefreshing);
 
             StandInDevice.Tap("OFF apuesta");

@@ -82,6 +82,21 @@ namespace Android.App
             return true;
         }
 
+        /// <summary>
+        /// Pulls down the list shown whose pull to refresh is enabled, as the phone's list does when
+        /// pulled; false if the screen shows no such list.
+        /// </summary>
+        public static bool Pull()
+        {
+            var list = Render().Pullable;
+            if (list == null)
+            {
+                return false;
+            }
+            ((IListViewController)list).SendRefreshing();
+            return true;
+        }
+
         public static void ToggleMenu()
         {
             if (_app?.MainPage is FlyoutPage flyout && _app.NavigationProxy.ModalStack.Count == 0)
@@ -171,7 +186,7 @@ namespace Android.App
                     {
                         _printRequested = false;
                         _printed = rendering.Text;
-                        Console.Out.Write(Environment.NewLine + rendering.Text + "(type a number to tap it, or menu, back or quit)" + Environment.NewLine);
+                        Console.Out.Write(Environment.NewLine + rendering.Text + "(type a number to tap it, or menu, back, pull or quit)" + Environment.NewLine);
                     }
                 }
             }

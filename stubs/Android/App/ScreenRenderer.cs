@@ -12,11 +12,12 @@ namespace Android.App
 {
     internal sealed class Rendering
     {
-        public Rendering(string text, IReadOnlyList<string> labels, IReadOnlyList<Action> taps)
+        public Rendering(string text, IReadOnlyList<string> labels, IReadOnlyList<Action> taps, ListView pullable)
         {
             Text = text;
             Labels = labels;
             Taps = taps;
+            Pullable = pullable;
         }
 
         public string Text { get; }
@@ -24,6 +25,11 @@ namespace Android.App
         public IReadOnlyList<string> Labels { get; }
 
         public IReadOnlyList<Action> Taps { get; }
+
+        /// <summary>
+        /// The first list shown whose pull to refresh is enabled, or null.
+        /// </summary>
+        public ListView Pullable { get; }
     }
 
     internal sealed class ScreenRenderer
@@ -31,6 +37,7 @@ namespace Android.App
         private readonly StringBuilder _text = new StringBuilder();
         private readonly List<string> _labels = new List<string>();
         private readonly List<Action> _taps = new List<Action>();
+        private ListView _pullable;
 
         public static Rendering Render(Page page, MultiPage<Page> tabs)
         {
@@ -39,7 +46,7 @@ namespace Android.App
             {
                 renderer.RenderPage(page, tabs);
             }
-            return new Rendering(renderer._text.ToString(), renderer._labels, renderer._taps);
+            return new Rendering(renderer._text.ToString(), renderer._labels, renderer._taps, renderer._pullable);
         }
 
         private void RenderPage(Page page, MultiPage<Page> tabs)
@@ -138,6 +145,10 @@ namespace Android.App
         private void RenderList(ListView list, string indent)
         {
             var controller = (IListViewController)list;
+            if (list.IsPullToRefreshEnabled && _pullable == null)
+            {
+                _pullable = list;
+            }
             if (controller.HeaderElement != null)
             {
                 Render(controller.HeaderElement, indent);

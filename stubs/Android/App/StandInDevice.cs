@@ -160,7 +160,7 @@ namespace Android.App
         }
 
         /// <summary>
-        /// Does what a line typed at the console does: a number (tap), menu, back or quit.
+        /// Does what a line typed at the console does: a number (tap), menu, back, pull or quit.
         /// </summary>
         public static void Enter(string line)
         {
@@ -178,6 +178,13 @@ namespace Android.App
             {
                 Invoke(Screen.Back);
             }
+            else if (command == "pull")
+            {
+                if (!Invoke(Screen.Pull))
+                {
+                    Console.WriteLine("There is no list to pull on this screen.");
+                }
+            }
             else if (int.TryParse(command, out var number))
             {
                 if (!Invoke(() => Screen.Tap(number)))
@@ -187,7 +194,7 @@ namespace Android.App
             }
             else if (command.Length > 0)
             {
-                Console.WriteLine("Type a number to tap it, or menu, back or quit.");
+                Console.WriteLine("Type a number to tap it, or menu, back, pull or quit.");
             }
             Screen.RequestPrint();
         }
