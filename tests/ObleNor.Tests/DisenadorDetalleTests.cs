@@ -39,6 +39,9 @@ namespace ObleNor.Tests
         [Fact]
         public void DetailShowsInformationCollectionAndAgendaAndTogglesTheFavourite()
         {
+            string thread = null;
+            var subscriber = new object();
+            MessagingCenter.Subscribe<string>(subscriber, "fotosocoleccionready", value => thread = Thread.CurrentThread.Name);
             var page = Open("Valeria");
             var screen = StandInDevice.ScreenText;
             foreach (var text in new[] { "Valeria Montaraz", "Sastrería en lana reciclada.\nTaller en Toledo.", "prensa@montaraz.example", "ventas@montaraz.example" })
@@ -49,6 +52,9 @@ namespace ObleNor.Tests
 
             StandInDevice.Tap("Colección");
             StandInDevice.WaitForText("/img/vmo5.jpg");
+            MessagingCenter.Unsubscribe<string>(subscriber, "fotosocoleccionready");
+            // The photos are set on the main thread, as bound properties must be.
+            Assert.Equal("main", thread);
             Assert.Equal("http://127.0.0.1:5088/video/desfile1.mp4",
                 StandInDevice.Invoke(() => (DisenadoresTests.Field<VideoPlayer>(page, "VideoPlayerDisenador").Source as UriVideoSource)?.Uri));
 

@@ -147,5 +147,21 @@ namespace ObleNor.Tests
             Assert.Equal(bottom, viewModel.DisenadoresOFFIndexed_Bottom.Count);
             Assert.Equal(Tuple.Create(2, top + bottom, 0), sent);
         }
+
+        [Fact]
+        public void ASectionRefreshSplitsEveryDesignerItBringsAroundTheBanner()
+        {
+            Phone.Start();
+            var store = new Disenadores();
+            store.Items.Add(new Disenador { ID = 1, Nombre = "D1", Seccion = "OFF" });
+            var viewModel = StandInDevice.Invoke(() => new DisenadoresViewModel(LocatorBase.Resolve<INavigationService>(), store,
+                LocatorBase.Resolve<IFavoritosRepositoryService>(), LocatorBase.Resolve<IDataStore<Anuncio>>()));
+            for (var i = 2; i <= 5; i++)
+                store.Items.Add(new Disenador { ID = i, Nombre = "D" + i, Seccion = "OFF" });
+
+            StandInDevice.Invoke(() => viewModel.RefreshDisenadoresOFFCommand.Execute(null));
+            Assert.Equal(new[] { "D1", "D2", "D3", "D4" }, Names(viewModel.DisenadoresOFFIndexed_Top));
+            Assert.Equal(new[] { "D5", "" }, Names(viewModel.DisenadoresOFFIndexed_Bottom));
+        }
     }
 }

@@ -1,5 +1,8 @@
 using Android.App;
+using ObleNor.Base;
 using ObleNor.Config;
+using ObleNor.Services;
+using ObleNor.ViewModels;
 using ObleNor.Views;
 using Plugin.Connectivity;
 using Plugin.Connectivity.Abstractions;
@@ -23,6 +26,8 @@ namespace ObleNor.Tests
                 CrossConnectivity.Current = new Offline();
                 StandInDevice.Tap("Adrián");
                 Phone.Page<SinConexionPage>();
+                // A caller that awaits the navigation sees it complete.
+                Assert.True(StandInDevice.Invoke(() => LocatorBase.Resolve<INavigationService>().NavigateToAsync<DisenadorDetalleViewModel>(1L)).Wait(5000));
 
                 CrossConnectivity.Current = null;
                 StandInDevice.Enter("menu");

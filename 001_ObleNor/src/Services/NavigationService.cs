@@ -48,9 +48,7 @@ namespace ObleNor.Services
             {
                 NavigationPage.Navigation.PopToRootAsync();
 
-                Task.Run(() =>
-                    RootPage.NavigateFromMenu(MenuItemType.SinConexion));
-                return null;
+                return RootPage.NavigateFromMenu(MenuItemType.SinConexion);
             }
             else
             {

@@ -73,7 +73,7 @@ namespace ObleNor.ViewModels
                     // Without a connection the app shows the offline page instead of rebuilding
                     // MainPage.
                     if (!CrossConnectivity.Current.IsConnected)
-                        Task.Run(() => RootPage.NavigateFromMenu(MenuItemType.SinConexion));
+                        RootPage.NavigateFromMenu(MenuItemType.SinConexion);
                     else
                         Application.Current.MainPage = new MainPage();
                 }

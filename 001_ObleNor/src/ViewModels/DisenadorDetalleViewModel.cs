@@ -258,10 +258,10 @@ namespace ObleNor.ViewModels
                             if (fechaPrimeraCita.Date <= DateTime.Now.Date)
                             {
                                 IsColeccionEmpty = false;
-                                // This runs on a worker thread and is not awaited, so GetDisenador
-                                // and IsBusy finish before the photos arrive. The bound properties
-                                // Fotos and IsColeccionLoading are set from that thread.
-                                Task.Run(() => GetColeccionDisenador(Disenador.IdentificadorWebCenter));
+                                // This is not awaited, so GetDisenador and IsBusy finish before the
+                                // photos arrive. It stays on this thread, which sets the bound
+                                // properties Fotos and IsColeccionLoading.
+                                GetColeccionDisenador(Disenador.IdentificadorWebCenter);
                             }
                         }
                     }

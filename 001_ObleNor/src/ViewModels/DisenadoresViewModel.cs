@@ -20,8 +20,9 @@ namespace ObleNor.ViewModels
         private readonly IDataStore<Anuncio> _dataStoreAnunciosService;
 
         /// <summary>
-        /// These hold the padded item count of each section, set in GetDisenadores. The Top and
-        /// Bottom getters split on them, and they stay 0 until that load finishes.
+        /// These hold the padded item count of each section, set in GetDisenadores and in each
+        /// section's refresh. The Top and Bottom getters split on them, and they stay 0 until that
+        /// load finishes.
         /// </summary>
         private int _capacityMBFWM = 0;
         private int _capacityOFF = 0;
@@ -456,9 +457,12 @@ namespace ObleNor.ViewModels
                             DisenadoresGrouped?.FirstOrDefault(g => g.Key == AppResources.SECCION_MBFWM).Clear();
                         }
 
-                        // Only the Indexed list is raised here. Top and Bottom are not raised, and
-                        // the capacity used for the split is not recalculated.
+                        // The capacity used for the split is taken again from the padded list,
+                        // so Top and Bottom hold every designer the refresh brought.
                         OnPropertyChanged(nameof(DisenadoresMBFWMIndexed));
+                        _capacityMBFWM = DisenadoresMBFWMIndexed.Count;
+                        OnPropertyChanged(nameof(DisenadoresMBFWMIndexed_Top));
+                        OnPropertyChanged(nameof(DisenadoresMBFWMIndexed_Bottom));
                     }
                     catch
                     {
@@ -499,6 +503,9 @@ namespace ObleNor.ViewModels
                         }
 
                         OnPropertyChanged(nameof(DisenadoresOFFIndexed));
+                        _capacityOFF = DisenadoresOFFIndexed.Count;
+                        OnPropertyChanged(nameof(DisenadoresOFFIndexed_Top));
+                        OnPropertyChanged(nameof(DisenadoresOFFIndexed_Bottom));
                     }
                     catch
                     {
@@ -537,6 +544,9 @@ namespace ObleNor.ViewModels
                         }
 
                         OnPropertyChanged(nameof(DisenadoresSAMSUNGEGOIndexed));
+                        _capacitySAMSUNGEGO = DisenadoresSAMSUNGEGOIndexed.Count;
+                        OnPropertyChanged(nameof(DisenadoresSAMSUNGEGOIndexed_Top));
+                        OnPropertyChanged(nameof(DisenadoresSAMSUNGEGOIndexed_Bottom));
                     }
                     catch
                     {

@@ -129,9 +129,7 @@ namespace ObleNor.ViewModels
 
             try
             {
-                // The refresh argument is not forwarded, so the store is always asked without
-                // forcing a refresh.
-                var fotosStreetStyle = await _dataStoreService.GetItemsAsync(false);
+                var fotosStreetStyle = await _dataStoreService.GetItemsAsync(refresh);
 
                 if (!fotosStreetStyle.IsNullOrEmpty())
                 {

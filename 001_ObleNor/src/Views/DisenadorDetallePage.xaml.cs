@@ -17,6 +17,9 @@ namespace ObleNor.Views
         /// </summary>
         bool _videoViewed;
 
+        Action<string> _videoColeccionReady;
+        Action<string> _fotosColeccionReady;
+
         public DisenadorDetallePage()
         {
             try
@@ -35,7 +38,7 @@ namespace ObleNor.Views
 
             TabViewControlDisenador.PositionChanging += TabViewControlDisenador_PositionChanging;
 
-            MessagingCenter.Subscribe<string>(this, "videocoleccionready", (value) =>
+            MessagingCenter.Subscribe<string>(this, "videocoleccionready", _videoColeccionReady = (value) =>
             {
                 VideoPlayerDisenador.Source = new Extensions.VideoLibrary.UriVideoSource { Uri = value };
 
@@ -44,7 +47,7 @@ namespace ObleNor.Views
                 StackLayoutColeccionDisenador.HeightRequest = StackLayoutColeccionDisenador.HeightRequest + VideoPlayerDisenador.HeightRequest;
             });
 
-            MessagingCenter.Subscribe<string>(this, "fotosocoleccionready", (value) =>
+            MessagingCenter.Subscribe<string>(this, "fotosocoleccionready", _fotosColeccionReady = (value) =>
             {
                 // Adds height for the photos, two per row with a 10-unit gap each. Count/2
                 // truncates, but 10*Count/2 multiplies first: with 5 photos and ImageHeightRequest
@@ -122,6 +125,13 @@ namespace ObleNor.Views
                 }
             }
 
+            // OnDisappearing drops the collection subscriptions, so they are made again each time
+            // the page comes back; the first time, these replace the constructor's.
+            MessagingCenter.Unsubscribe<string>(this, "videocoleccionready");
+            MessagingCenter.Subscribe<string>(this, "videocoleccionready", _videoColeccionReady);
+            MessagingCenter.Unsubscribe<string>(this, "fotosocoleccionready");
+            MessagingCenter.Subscribe<string>(this, "fotosocoleccionready", _fotosColeccionReady);
+
             /*
              * Nos suscribimos al evento PauseVideo
              */
@@ -159,8 +169,8 @@ namespace ObleNor.Views
                 }
             }
 
-            // Stops the messages after the page leaves, so a ready or pause message can no longer
-            // reach the player.
+            // Stops the messages while the page is hidden, so a ready or pause message can't reach
+            // the player until OnAppearing subscribes again.
             MessagingCenter.Unsubscribe<string>(this, "videocoleccionready");
             MessagingCenter.Unsubscribe<string>(this, "fotosocoleccionready");
             MessagingCenter.Unsubscribe<string>(this, "pausevideo");

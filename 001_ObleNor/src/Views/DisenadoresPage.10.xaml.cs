@@ -36,7 +36,7 @@ namespace ObleNor.Views
 				// The source is set to this page, so the height comes from the page's view model
 				// rather than the tile's own context; every tile shares one height.
 				boceto.SetBinding(VisualElement.HeightRequestProperty, new Binding("BindingContext.ImageHeightRequest", source: root));
-				boceto.SetBinding(CachedImage.CacheDurationProperty, new Binding("ImageCacheDuration"));
+				boceto.SetBinding(CachedImage.CacheDurationProperty, new Binding("BindingContext.ImageCacheDuration", source: root));
 				grid.Children.Add(boceto);
 
 				var stackButtons = new Grid();

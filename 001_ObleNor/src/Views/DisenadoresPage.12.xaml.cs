@@ -46,7 +46,7 @@ namespace ObleNor.Views
 				// one height and a change to ImageHeightRequest resizes all cells.
 				bocetoImage.SetBinding (VisualElement.HeightRequestProperty,
 					new Binding ("BindingContext.ImageHeightRequest", source: root));
-				bocetoImage.SetBinding (CachedImage.CacheDurationProperty, "ImageCacheDuration");
+				bocetoImage.SetBinding (CachedImage.CacheDurationProperty, new Binding ("BindingContext.ImageCacheDuration", source: root));
 				itemGrid.Children.Add (bocetoImage);
 
 				var footerGrid = new Grid ();

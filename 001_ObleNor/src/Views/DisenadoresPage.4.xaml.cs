@@ -42,7 +42,7 @@ namespace ObleNor.Views
 				// Every tile takes its height from the page's view model, so all sketches share
 				// one height.
 				cachedImage.SetBinding(VisualElement.HeightRequestProperty, new Binding("BindingContext.ImageHeightRequest", source: page));
-				cachedImage.SetBinding(CachedImage.CacheDurationProperty, "ImageCacheDuration");
+				cachedImage.SetBinding(CachedImage.CacheDurationProperty, new Binding("BindingContext.ImageCacheDuration", source: page));
 				grid.Children.Add(cachedImage);
 
 				var footer = new Grid();

@@ -36,7 +36,7 @@ namespace ObleNor.Views
                 // Height comes from the page's context so all images share one height.
                 image.SetBinding(VisualElement.HeightRequestProperty, new Binding("BindingContext.ImageHeightRequest", source: root.FindByName<object>("page")));
                 image.LoadingPlaceholder = (ImageSource) new FFImageLoading.Forms.ImageSourceConverter().ConvertFromInvariantString("nodisponible_v.jpg");
-                image.SetBinding(CachedImage.CacheDurationProperty, new Binding("ImageCacheDuration"));
+                image.SetBinding(CachedImage.CacheDurationProperty, new Binding("BindingContext.ImageCacheDuration", source: root.FindByName<object>("page")));
                 grid.Children.Add(image);
 
                 var headerGrid = new Grid

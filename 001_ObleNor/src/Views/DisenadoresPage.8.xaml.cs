@@ -42,7 +42,7 @@ namespace ObleNor.Views
 				// its setting.
 				sketchImage.SetBinding (VisualElement.HeightRequestProperty, new Binding ("BindingContext.ImageHeightRequest", source: page));
 				sketchImage.LoadingPlaceholder = (ImageSource)new FFImageLoading.Forms.ImageSourceConverter ().ConvertFromInvariantString ("nodisponible_v.jpg");
-				sketchImage.SetBinding (CachedImage.CacheDurationProperty, new Binding ("ImageCacheDuration"));
+				sketchImage.SetBinding (CachedImage.CacheDurationProperty, new Binding ("BindingContext.ImageCacheDuration", source: page));
 				itemGrid.Children.Add (sketchImage);
 
 				Grid footerGrid = new Grid ();

@@ -40,8 +40,8 @@ namespace ObleNor.Views
                 // Bound to the page's own BindingContext, not the cell's, so every cell gets the same
                 // image height from the page view model.
                 boceto.SetBinding(VisualElement.HeightRequestProperty, new Binding("BindingContext.ImageHeightRequest", source: root));
-                // Cache duration is read from the cell's binding context, unlike the height above.
-                boceto.SetBinding(CachedImage.CacheDurationProperty, new Binding("ImageCacheDuration"));
+                // Cache duration comes from the page view model too, like the height above.
+                boceto.SetBinding(CachedImage.CacheDurationProperty, new Binding("BindingContext.ImageCacheDuration", source: root));
 
                 // nombre disenador
                 var nombre = new Label

@@ -37,11 +37,14 @@ namespace ObleNor.Views
         int _bottomEGORows;
         double _bottomEGOExtraHeight;
 
+        Action<Tuple<int, int, int>> _disenadoresAgrupados;
+        Action<string> _mostrarAnuncios;
+
         public DisenadoresPage()
         {
             InitializeComponent();
 
-            MessagingCenter.Subscribe<Tuple<int, int, int>>(this, "disenadoresagrupados", (value) =>
+            MessagingCenter.Subscribe<Tuple<int, int, int>>(this, "disenadoresagrupados", _disenadoresAgrupados = (value) =>
             {
                 if (value.Item1 > 2)
                 {
@@ -139,7 +142,7 @@ namespace ObleNor.Views
                 RelativeLayoutDisenadoresSAMSUNGEGO.HeightRequest = RelativeLayoutDisenadoresSAMSUNGEGO.HeightRequest + 200;
             }, null);
 
-            MessagingCenter.Subscribe<string>(this, "mostraranuncios", (value) =>
+            MessagingCenter.Subscribe<string>(this, "mostraranuncios", _mostrarAnuncios = (value) =>
             {
                 // Int32.Parse throws on text that is not a whole number, and zero or negative
                 // leaves the adverts as they are.
@@ -162,6 +165,13 @@ namespace ObleNor.Views
         protected override void OnAppearing()
         {
             base.OnAppearing();
+
+            // OnDisappearing drops both subscriptions, so they are made again each time the page
+            // comes back; the first time, these replace the constructor's.
+            MessagingCenter.Unsubscribe<Tuple<int, int, int>>(this, "disenadoresagrupados");
+            MessagingCenter.Subscribe<Tuple<int, int, int>>(this, "disenadoresagrupados", _disenadoresAgrupados, null);
+            MessagingCenter.Unsubscribe<string>(this, "mostraranuncios");
+            MessagingCenter.Subscribe<string>(this, "mostraranuncios", _mostrarAnuncios, null);
 
             // A parent of another type, or no parent, throws here and the empty catch leaves the
             // banners unstarted.
@@ -202,8 +212,8 @@ namespace ObleNor.Views
             PublicidadOFF.Dispose();
             PublicidadEGO.Dispose();
 
-            // The subscriptions are made only in the constructor, so once the page has disappeared
-            // neither message reaches this instance again.
+            // While the page is hidden neither message reaches this instance; OnAppearing
+            // subscribes again.
             MessagingCenter.Unsubscribe<Tuple<int, int, int>>(this, "disenadoresagrupados");
             MessagingCenter.Unsubscribe<string>(this, "mostraranuncios");
         }
