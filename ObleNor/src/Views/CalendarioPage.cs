@@ -1,60 +1,57 @@
 using ObleNor.Base;
-using ObleNor.ViewModels;
+using ObleNor.Services;
+using System.ComponentModel;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 namespace ObleNor.Views
 {
+    /// <summary>
+    /// Página que muestra el calendario
+    /// </summary>
+    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class CalendarioPage : ViewPageBase
     {
-        private ViewPageBase page;
-        private Xam.Plugin.TabView.TabViewControl TabViewCalendario;
+        #region Atributos
+        private INavigationService _navigationService;
+        #endregion
+
+        #region Constructor
+        public CalendarioPage()
+        {
+            InitializeComponent();
+
+            // The service is resolved once here and kept for the back-button handler.
+            _navigationService = LocatorBase.Resolve<INavigationService>();
+        }
+        #endregion
+
+        #region Eventos
+        private void TabViewControl_PropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            // The tab view raises this for every property; only a change of the selected tab logs
+            // the screen-view event.
+            if (e.PropertyName == "SelectedTabIndex")
+            {
+                LocatorBase.Resolve<IAnalyticsService>().LogEvent("screen_view");
+            }
+        }
+        #endregion Eventos
+
+        #region Metodos
 
         /// <summary>
-        /// The loaders of the list templates: each builds its cell with the page's template method.
+        /// Returning true marks the back press as handled, so the platform never pops this page
+        /// itself; the only navigation is the call to the main screen, and if the service was not
+        /// resolved nothing happens.
         /// </summary>
-        private class TemplateLoader
+        protected override bool OnBackButtonPressed()
         {
-            internal CalendarioPage root;
-            internal object[] parentValues;
+            _navigationService?.NavigateToMain();
+
+            return true;
         }
 
-        private sealed class CitaDisenadorTemplateLoader : TemplateLoader
-        {
-            internal object LoadDataTemplate() => root.LoadDataTemplate();
-        }
-
-        private sealed class CitaTemplateLoader : TemplateLoader
-        {
-            internal object LoadDataTemplate() => root.CreateCitaCell();
-        }
-
-        private sealed class PrincipalGroupHeaderTemplateLoader : TemplateLoader
-        {
-            internal object LoadDataTemplate() => root.PrimerGrupoCabeceraTemplate.CreateContent();
-        }
-
-        private sealed class OffGroupHeaderTemplateLoader : TemplateLoader
-        {
-            internal object LoadDataTemplate() => root.SegundoGrupoCabeceraTemplate.CreateContent();
-        }
-
-        private sealed class EgoGroupHeaderTemplateLoader : TemplateLoader
-        {
-            internal object LoadDataTemplate() => root.TercerGrupoCabeceraTemplate.CreateContent();
-        }
-
-        /// <summary>
-        /// Runtime loading path, so field assignments here must match the x:Name values in the
-        /// layout.
-        /// </summary>
-        private void __InitComponentRuntime()
-        {
-            Xamarin.Forms.Xaml.Extensions.LoadFromXaml(this, typeof(global::ObleNor.Views.CalendarioPage));
-            // FindByName resolves only after LoadFromXaml has built the tree and registered names;
-            // called earlier it finds nothing and the fields stay unset.
-            page = Xamarin.Forms.NameScopeExtensions.FindByName<global::ObleNor.Base.ViewPageBase>(this, "page");
-            TabViewCalendario = Xamarin.Forms.NameScopeExtensions.FindByName<global::Xam.Plugin.TabView.TabViewControl>(this, "TabViewCalendario");
-        }
+        #endregion Metodos
     }
 }

@@ -1,9 +1,0 @@
-using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
-
-namespace ObleNor
-{
-    public partial class App : Application
-    {
-	}
-}
