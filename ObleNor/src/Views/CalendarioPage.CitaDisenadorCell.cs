@@ -17,15 +17,15 @@ namespace ObleNor.Views
         /// </summary>
         object LoadDataTemplate()
         {
-            var _ContentCell = new ViewCell();
-            var _RootGrid = new Grid();
-            _RootGrid.SetValue(View.MarginProperty, new Thickness(20, 5));
-            _RootGrid.SetValue(Grid.RowSpacingProperty, 0.0);
-            _RootGrid.SetValue(VisualElement.BackgroundColorProperty, (Color)FindStaticResource("PageBackgroundColor"));
+            var viewCell = new ViewCell();
+            var citaGrid = new Grid();
+            citaGrid.SetValue(View.MarginProperty, new Thickness(20, 5));
+            citaGrid.SetValue(Grid.RowSpacingProperty, 0.0);
+            citaGrid.SetValue(VisualElement.BackgroundColorProperty, (Color)FindStaticResource("PageBackgroundColor"));
             // The time column is fixed at 50 units and the text column takes the rest, so every
             // row's text lines up whatever the time's length.
-            _RootGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(50) });
-            _RootGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Star });
+            citaGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(50) });
+            citaGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Star });
 
             var tapGestureRecognizer = new TapGestureRecognizer();
             // Each row's BindingContext is its appointment, so the command is read from the
@@ -33,62 +33,62 @@ namespace ObleNor.Views
             tapGestureRecognizer.SetBinding(TapGestureRecognizer.CommandProperty, new Binding("BindingContext.VerDisenadorCitaCommand", source: this.FindByName<object>("page")));
             // "." hands the whole appointment to the command as its parameter.
             tapGestureRecognizer.SetBinding(TapGestureRecognizer.CommandParameterProperty, new Binding("."));
-            _RootGrid.GestureRecognizers.Add(tapGestureRecognizer);
+            citaGrid.GestureRecognizers.Add(tapGestureRecognizer);
 
-            var _Label = new Label();
-            _Label.SetBinding(Label.TextProperty, new Binding("Hora"));
-            _Label.SetValue(Grid.ColumnProperty, 0);
+            var horaLabel = new Label();
+            horaLabel.SetBinding(Label.TextProperty, new Binding("Hora"));
+            horaLabel.SetValue(Grid.ColumnProperty, 0);
             // The time deliberately reuses the title style, so a change to that style affects
             // both.
-            _Label.SetValue(VisualElement.StyleProperty, (Style)FindStaticResource("DisenadorCitaTituloLabelStyle"));
-            _Label.SetValue(View.MarginProperty, new Thickness(0, 0, 10, 0));
-            _Label.SetValue(View.HorizontalOptionsProperty, LayoutOptions.Start);
-            _Label.SetValue(Label.HorizontalTextAlignmentProperty, TextAlignment.Start);
-            _RootGrid.Children.Add(_Label);
+            horaLabel.SetValue(VisualElement.StyleProperty, (Style)FindStaticResource("DisenadorCitaTituloLabelStyle"));
+            horaLabel.SetValue(View.MarginProperty, new Thickness(0, 0, 10, 0));
+            horaLabel.SetValue(View.HorizontalOptionsProperty, LayoutOptions.Start);
+            horaLabel.SetValue(Label.HorizontalTextAlignmentProperty, TextAlignment.Start);
+            citaGrid.Children.Add(horaLabel);
 
-            var _Grid = new Grid();
-            _Grid.SetValue(Grid.ColumnProperty, 1);
+            var detalleGrid = new Grid();
+            detalleGrid.SetValue(Grid.ColumnProperty, 1);
             // The OnPlatform cast gives 2 on iOS, 0 on Android, and the type's default of 0 on any
             // other platform.
-            _Grid.SetValue(Grid.RowSpacingProperty, (double)new OnPlatform<double>
+            detalleGrid.SetValue(Grid.RowSpacingProperty, (double)new OnPlatform<double>
             {
                 Android = 0.0,
                 iOS = 2.0
             });
-            _Grid.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
-            _Grid.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
-            _Grid.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
+            detalleGrid.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
+            detalleGrid.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
+            detalleGrid.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
 
-            var _Label1 = new Label();
+            var nombreLabel = new Label();
             // "." passes the whole appointment to the converter, which builds the name from it.
-            _Label1.SetBinding(Label.TextProperty, new Binding(".", converter: (IValueConverter)FindStaticResource("CitaDisenadorToNombreApellidosConverter")));
-            _Label1.SetValue(Grid.RowProperty, 0);
-            _Label1.SetValue(VisualElement.StyleProperty, (Style)FindStaticResource("DisenadorCitaNombreApellidosLabelStyle"));
-            _Label1.SetValue(View.HorizontalOptionsProperty, LayoutOptions.Start);
-            _Label1.SetValue(Label.HorizontalTextAlignmentProperty, TextAlignment.Start);
-            _Grid.Children.Add(_Label1);
+            nombreLabel.SetBinding(Label.TextProperty, new Binding(".", converter: (IValueConverter)FindStaticResource("CitaDisenadorToNombreApellidosConverter")));
+            nombreLabel.SetValue(Grid.RowProperty, 0);
+            nombreLabel.SetValue(VisualElement.StyleProperty, (Style)FindStaticResource("DisenadorCitaNombreApellidosLabelStyle"));
+            nombreLabel.SetValue(View.HorizontalOptionsProperty, LayoutOptions.Start);
+            nombreLabel.SetValue(Label.HorizontalTextAlignmentProperty, TextAlignment.Start);
+            detalleGrid.Children.Add(nombreLabel);
 
-            var _Label2 = new Label();
-            _Label2.SetBinding(Label.TextProperty, new Binding("Titulo"));
+            var tituloLabel = new Label();
+            tituloLabel.SetBinding(Label.TextProperty, new Binding("Titulo"));
             // Row 2 puts the title last; the venue sits in row 1, so children are added out of
             // visual order.
-            _Label2.SetValue(Grid.RowProperty, 2);
-            _Label2.SetValue(VisualElement.StyleProperty, (Style)FindStaticResource("DisenadorCitaTituloLabelStyle"));
-            _Label2.SetValue(View.HorizontalOptionsProperty, LayoutOptions.Start);
-            _Label2.SetValue(Label.HorizontalTextAlignmentProperty, TextAlignment.Start);
-            _Grid.Children.Add(_Label2);
+            tituloLabel.SetValue(Grid.RowProperty, 2);
+            tituloLabel.SetValue(VisualElement.StyleProperty, (Style)FindStaticResource("DisenadorCitaTituloLabelStyle"));
+            tituloLabel.SetValue(View.HorizontalOptionsProperty, LayoutOptions.Start);
+            tituloLabel.SetValue(Label.HorizontalTextAlignmentProperty, TextAlignment.Start);
+            detalleGrid.Children.Add(tituloLabel);
 
-            var _Label3 = new Label();
-            _Label3.SetBinding(Label.TextProperty, new Binding("Lugar"));
-            _Label3.SetValue(Grid.RowProperty, 1);
-            _Label3.SetValue(VisualElement.StyleProperty, (Style)FindStaticResource("DisenadorCitaLugarLabelStyle"));
-            _Label3.SetValue(View.HorizontalOptionsProperty, LayoutOptions.StartAndExpand);
-            _Label3.SetValue(Label.HorizontalTextAlignmentProperty, TextAlignment.Start);
-            _Grid.Children.Add(_Label3);
+            var lugarLabel = new Label();
+            lugarLabel.SetBinding(Label.TextProperty, new Binding("Lugar"));
+            lugarLabel.SetValue(Grid.RowProperty, 1);
+            lugarLabel.SetValue(VisualElement.StyleProperty, (Style)FindStaticResource("DisenadorCitaLugarLabelStyle"));
+            lugarLabel.SetValue(View.HorizontalOptionsProperty, LayoutOptions.StartAndExpand);
+            lugarLabel.SetValue(Label.HorizontalTextAlignmentProperty, TextAlignment.Start);
+            detalleGrid.Children.Add(lugarLabel);
 
-            _RootGrid.Children.Add(_Grid);
-            _ContentCell.View = _RootGrid;
-            return _ContentCell;
+            citaGrid.Children.Add(detalleGrid);
+            viewCell.View = citaGrid;
+            return viewCell;
         }
 
         /// <summary>

@@ -79,15 +79,15 @@ namespace ObleNor.Views
             {
                 // These keys are the application's; a missing key throws KeyNotFoundException when
                 // the template is loaded.
-                Color _backgroundColor = (Color)Resources["PageBackgroundColor"];
-                Style _timeStyle = (Style)Resources["DisenadorCitaTituloLabelStyle"];
-                Style _placeStyle = (Style)Resources["DisenadorCitaLugarLabelStyle"];
+                Color backgroundColor = (Color)Resources["PageBackgroundColor"];
+                Style timeStyle = (Style)Resources["DisenadorCitaTituloLabelStyle"];
+                Style placeStyle = (Style)Resources["DisenadorCitaLugarLabelStyle"];
 
                 // The Auto first column sizes to the time text and the Star column takes the rest, so
                 // times of different widths shift the right side per row.
                 var grid = new Grid
                 {
-                    BackgroundColor = _backgroundColor,
+                    BackgroundColor = backgroundColor,
                     Margin = new Thickness(20, 10),
                     ColumnDefinitions =
                     {
@@ -98,7 +98,7 @@ namespace ObleNor.Views
 
                 var hour = new Label
                 {
-                    Style = _timeStyle,
+                    Style = timeStyle,
                     Margin = new Thickness(0, 0, 10, 0),
                 };
                 hour.SetBinding(Label.TextProperty, new Binding("Hora"));
@@ -106,7 +106,7 @@ namespace ObleNor.Views
                 // The title reuses the time style, so title and time look the same.
                 var title = new Label
                 {
-                    Style = _timeStyle,
+                    Style = timeStyle,
                     HorizontalOptions = LayoutOptions.Start,
                     HorizontalTextAlignment = TextAlignment.Start
                 };
@@ -114,7 +114,7 @@ namespace ObleNor.Views
 
                 var place = new Label
                 {
-                    Style = _placeStyle,
+                    Style = placeStyle,
                     HorizontalOptions = LayoutOptions.StartAndExpand,
                     HorizontalTextAlignment = TextAlignment.Start
                 };
