@@ -30,8 +30,7 @@ namespace ObleNor.Services
             var jsonString = string.Empty;
             try
             {
-                var response = await Client.GetStringAsync(Settings.Current.URLQueryEdicionesAnteriores);
-                jsonString = response;
+                jsonString = await Client.GetStringAsync(Settings.Current.URLQueryEdicionesAnteriores);
                 // JsonClean runs before parsing. Deserialization runs on a worker thread.
                 return await Task.Run(() => JsonConvert.DeserializeObject<IEnumerable<FotoColeccionEdicionesAnteriores>>(Functions.JsonClean(jsonString)));
             }

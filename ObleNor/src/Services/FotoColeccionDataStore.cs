@@ -32,8 +32,7 @@ namespace ObleNor.Services
             var jsonString = string.Empty;
             try
             {
-                var response = await Client.GetStringAsync(string.Format(Settings.Current.URLQueryColeccionDisenador, identificadorWebCenter));
-                jsonString = response;
+                jsonString = await Client.GetStringAsync(string.Format(Settings.Current.URLQueryColeccionDisenador, identificadorWebCenter));
                 // The text passes through JsonClean first. The parse then runs on a worker thread.
                 return await Task.Run(() => JsonConvert.DeserializeObject<IEnumerable<FotoColeccionDisenador>>(Functions.JsonClean(jsonString)));
             }

@@ -22,9 +22,8 @@ namespace ObleNor.Services
             var jsonString = string.Empty;
             try
             {
-                var response = await Client.GetStringAsync(string.Format(Settings.Current.URLQueryInformacion,
+                jsonString = await Client.GetStringAsync(string.Format(Settings.Current.URLQueryInformacion,
                     Settings.Current.Language));
-                jsonString = response;
                 // This single-object parse uses JsonItemClean, whereas the list endpoints use
                 // JsonClean.
                 return await Task.Run(() => JsonConvert.DeserializeObject<Informacion>(Functions.JsonItemClean(jsonString)));

@@ -31,11 +31,10 @@ namespace ObleNor.Services
             {
                 // Any exception from the request, including one raised through the token handed to
                 // CancelAfter, ends in the catch below and yields null.
-                var response = await Client.GetStringAsync(string.Format(Settings.Current.URLQueryNoticia, 
+                jsonString = await Client.GetStringAsync(string.Format(Settings.Current.URLQueryNoticia, 
                     id, 
                     Settings.Current.Language))
                     .CancelAfter(CancellationTokenSource.Token);
-                jsonString = response;
                 return await Task.Run(() => JsonConvert.DeserializeObject<Noticia>(Functions.JsonItemClean(jsonString)));
             }
             catch
@@ -49,9 +48,8 @@ namespace ObleNor.Services
             var jsonString = string.Empty;
             try
             {
-                var response = await Client.GetStringAsync(string.Format(Settings.Current.URLQueryNoticias, 
+                jsonString = await Client.GetStringAsync(string.Format(Settings.Current.URLQueryNoticias, 
                     Settings.Current.Language));
-                jsonString = response;
                 // The list payload goes through JsonClean first and then CleanHTMLTags before
                 // parsing. The language fills placeholder {0} of the list template.
                 return await Task.Run(()=> JsonConvert.DeserializeObject<IEnumerable<Noticia>>(Functions.CleanHTMLTags(Functions.JsonClean(jsonString))));

@@ -29,8 +29,7 @@ namespace ObleNor.Services
             var jsonString = string.Empty;
             try
             {
-                var response = await Client.GetStringAsync(Settings.Current.URLQueryStreetStyle);
-                jsonString = response;
+                jsonString = await Client.GetStringAsync(Settings.Current.URLQueryStreetStyle);
                 // JsonClean runs before parsing. The parse runs on a worker thread.
                 return await Task.Run(() => JsonConvert.DeserializeObject<IEnumerable<FotoColeccionStreetStyle>>(Functions.JsonClean(jsonString)));
             }

@@ -383,10 +383,10 @@ namespace ObleNor.ViewModels
                 if (item.FotoAmpliada != null)
                 {
                     // pasamos por parametro las dos URLs(primero la imagen ampliada, si nos llega null, se pasaria la otra)
-                    _navigationService.NavigateToAsync<FotoCompletaViewModel>((param as Indexed<FotoColeccion>).Item.FotoAmpliada);
+                    _navigationService.NavigateToAsync<FotoCompletaViewModel>(item.FotoAmpliada);
                     return;
                 }
-                _navigationService.NavigateToAsync<FotoCompletaViewModel>((param as Indexed<FotoColeccion>).Item.Foto);
+                _navigationService.NavigateToAsync<FotoCompletaViewModel>(item.Foto);
             }
         }
 

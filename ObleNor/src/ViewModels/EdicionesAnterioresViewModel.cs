@@ -91,10 +91,10 @@ namespace ObleNor.ViewModels
                     // version exists.
                     if (foto.FotoAmpliada != null)
                         _navigationService.NavigateToAsync<FotoCompletaViewModel>(
-                            ((Indexed<FotoColeccionEdicionesAnteriores>)param).Item.FotoAmpliada);
+                            foto.FotoAmpliada);
                     else
                         _navigationService.NavigateToAsync<FotoCompletaViewModel>(
-                            ((Indexed<FotoColeccionEdicionesAnteriores>)param).Item.Foto);
+                            foto.Foto);
                 }
             }));
 

@@ -87,10 +87,10 @@ namespace ObleNor.ViewModels
                     // version exists.
                     if (foto.FotoAmpliada != null)
                         _navigationService.NavigateToAsync<FotoCompletaViewModel>(
-                            ((Indexed<FotoColeccionStreetStyle>)param).Item.FotoAmpliada);
+                            foto.FotoAmpliada);
                     else
                         _navigationService.NavigateToAsync<FotoCompletaViewModel>(
-                            ((Indexed<FotoColeccionStreetStyle>)param).Item.Foto);
+                            foto.Foto);
                 }
             }));
 

@@ -23,12 +23,10 @@ namespace ObleNor.Views
 
             var citaDisenadorLoader = new CitaDisenadorTemplateLoader { root = this };
             var citaDisenadorTemplate = new DataTemplate(citaDisenadorLoader.LoadDataTemplate);
-            citaDisenadorLoader.parentValues = new object[] { citaDisenadorTemplate, resources, this };
             resources.Add("CitaDisenadorTemplate", citaDisenadorTemplate);
 
             var citaLoader = new CitaTemplateLoader { root = this };
             var citaTemplate = new DataTemplate(citaLoader.LoadDataTemplate);
-            citaLoader.parentValues = new object[] { citaTemplate, resources, this };
             resources.Add("CitaTemplate", citaTemplate);
 
             var citaTemplateSelector = new CitaTemplateSelector
@@ -106,7 +104,6 @@ namespace ObleNor.Views
             var principalTabItem = new TabItem { HeaderText = TranslateText("SECCION_PELSALIN"), Content = principalListView };
             var principalHeaderLoader = new PrincipalGroupHeaderTemplateLoader { root = this };
             var principalHeaderTemplate = new DataTemplate(principalHeaderLoader.LoadDataTemplate);
-            principalHeaderLoader.parentValues = new object[] { principalHeaderTemplate, principalListView, principalTabItem, tabView, calendarioLayout, mainLayout, this };
             principalListView.GroupHeaderTemplate = principalHeaderTemplate;
             tabView.ItemSource.Add(principalTabItem);
 
@@ -114,7 +111,6 @@ namespace ObleNor.Views
             var offTabItem = new TabItem { HeaderText = TranslateText("SECCION_OFF"), Content = offListView };
             var offHeaderLoader = new OffGroupHeaderTemplateLoader { root = this };
             var offHeaderTemplate = new DataTemplate(offHeaderLoader.LoadDataTemplate);
-            offHeaderLoader.parentValues = new object[] { offHeaderTemplate, offListView, offTabItem, tabView, calendarioLayout, mainLayout, this };
             offListView.GroupHeaderTemplate = offHeaderTemplate;
             tabView.ItemSource.Add(offTabItem);
 
@@ -122,7 +118,6 @@ namespace ObleNor.Views
             var egoTabItem = new TabItem { HeaderText = "EGO", Content = egoListView };
             var egoHeaderLoader = new EgoGroupHeaderTemplateLoader { root = this };
             var egoHeaderTemplate = new DataTemplate(egoHeaderLoader.LoadDataTemplate);
-            egoHeaderLoader.parentValues = new object[] { egoHeaderTemplate, egoListView, egoTabItem, tabView, calendarioLayout, mainLayout, this };
             egoListView.GroupHeaderTemplate = egoHeaderTemplate;
             tabView.ItemSource.Add(egoTabItem);
 
@@ -210,7 +205,7 @@ namespace ObleNor.Views
         private static string TranslateText(string key)
         {
             // ProvideValue gets a null service provider, so the extension must not depend on one.
-            return (string)((IMarkupExtension)new TranslateExtension { Text = key }).ProvideValue(null);
+            return (string)new TranslateExtension { Text = key }.ProvideValue(null);
         }
 
         #endregion

@@ -16,7 +16,6 @@ namespace ObleNor.Views
         private class TemplateLoader
         {
             internal CalendarioPage root;
-            internal object[] parentValues;
         }
 
         private sealed class CitaDisenadorTemplateLoader : TemplateLoader

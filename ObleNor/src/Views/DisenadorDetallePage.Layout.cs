@@ -30,7 +30,7 @@ namespace ObleNor.Views
                 Resources.TryGetValue(key, out var value) ? (T)value : (T)Application.Current.Resources[key];
 
             string Translate(string key) =>
-                (string)((IMarkupExtension)new TranslateExtension { Text = key }).ProvideValue(null);
+                (string)new TranslateExtension { Text = key }.ProvideValue(null);
 
             page = this;
             TabViewControlDisenador = new TabViewControl();
@@ -127,7 +127,7 @@ namespace ObleNor.Views
             {
                 HorizontalOptions = LayoutOptions.FillAndExpand,
                 Aspect = Aspect.AspectFill,
-                LoadingPlaceholder = (ImageSource)new FFImageLoading.Forms.ImageSourceConverter().ConvertFromInvariantString("nodisponible_h.jpg")
+                LoadingPlaceholder = "nodisponible_h.jpg"
             };
             portadaImage.SetBinding(VisualElement.HeightRequestProperty, "ImagePortadaHeightRequest");
             portadaImage.SetBinding(CachedImage.SourceProperty, "Disenador.Portada");
@@ -301,13 +301,7 @@ namespace ObleNor.Views
             FlowListViewColeccionDisenador.FlowColumnExpand = FlowColumnExpand.First;
             FlowListViewColeccionDisenador.SeparatorVisibility = SeparatorVisibility.None;
             FlowListViewColeccionDisenador.HasUnevenRows = true;
-            var fotoTemplate = new DataTemplate();
-            ((IDataTemplate)fotoTemplate).LoadTemplate = new FotoTemplateLoader
-            {
-                parentValues = new object[] { fotoTemplate, FlowListViewColeccionDisenador, StackLayoutColeccionDisenador, coleccionScroll, coleccionTab, TabViewControlDisenador, disenadorLayout, pageLayout, this },
-                root = this
-            }.LoadDataTemplate;
-            FlowListViewColeccionDisenador.FlowColumnTemplate = fotoTemplate;
+            FlowListViewColeccionDisenador.FlowColumnTemplate = new DataTemplate(new FotoTemplateLoader { root = this }.LoadDataTemplate);
             StackLayoutColeccionDisenador.Children.Add(FlowListViewColeccionDisenador);
 
             coleccionScroll.Content = StackLayoutColeccionDisenador;
@@ -330,20 +324,8 @@ namespace ObleNor.Views
                 IsGroupingEnabled = true
             };
             citasListView.SetBinding(ListView.ItemsSourceProperty, "CitasGrouped");
-            var citaGroupHeaderTemplate = new DataTemplate();
-            ((IDataTemplate)citaGroupHeaderTemplate).LoadTemplate = new CitaGroupHeaderTemplateLoader
-            {
-                parentValues = new object[] { citaGroupHeaderTemplate, citasListView, agendaLayout, agendaTab, TabViewControlDisenador, disenadorLayout, pageLayout, this },
-                root = this
-            }.LoadDataTemplate;
-            citasListView.GroupHeaderTemplate = citaGroupHeaderTemplate;
-            var citaTemplate = new DataTemplate();
-            ((IDataTemplate)citaTemplate).LoadTemplate = new CitaTemplateLoader
-            {
-                parentValues = new object[] { citaTemplate, citasListView, agendaLayout, agendaTab, TabViewControlDisenador, disenadorLayout, pageLayout, this },
-                root = this
-            }.LoadDataTemplate;
-            citasListView.ItemTemplate = citaTemplate;
+            citasListView.GroupHeaderTemplate = new DataTemplate(new CitaGroupHeaderTemplateLoader { root = this }.LoadDataTemplate);
+            citasListView.ItemTemplate = new DataTemplate(new CitaTemplateLoader { root = this }.LoadDataTemplate);
             citasListView.Triggers.Add(new EventTrigger
             {
                 Event = "ItemSelected",

@@ -15,7 +15,6 @@ namespace ObleNor.Views
         private sealed class FotoTemplateLoader
         {
             internal DisenadorDetallePage root;
-            internal object[] parentValues;
 
             internal object LoadDataTemplate()
             {
@@ -43,7 +42,6 @@ namespace ObleNor.Views
         private sealed class CitaGroupHeaderTemplateLoader
         {
             internal DisenadorDetallePage root;
-            internal object[] parentValues;
 
             internal object LoadDataTemplate()
             {
@@ -67,7 +65,6 @@ namespace ObleNor.Views
         private sealed class CitaTemplateLoader
         {
             internal DisenadorDetallePage root;
-            internal object[] parentValues;
 
             ResourceDictionary Resources => Application.Current.Resources;
 

@@ -19,8 +19,8 @@ namespace ObleNor.Views
             {
                 var grid = new Grid
                 {
-                    RowDefinitions = {new RowDefinition {Height = (GridLength) new GridLengthTypeConverter().ConvertFromInvariantString("*")},
-                        new RowDefinition {Height = (GridLength) new GridLengthTypeConverter().ConvertFromInvariantString("30")}},
+                    RowDefinitions = {new RowDefinition {Height = GridLength.Star},
+                        new RowDefinition {Height = new GridLength(30)}},
                     Margin = new Thickness(0, 0, 0, 10)
                 };
                 var image = new CachedImage
@@ -35,7 +35,7 @@ namespace ObleNor.Views
                 image.SetBinding(View.MarginProperty, new Binding("Index", converter: (IValueConverter) root.GetResource("ItemIndexToMarginConverter")));
                 // Height comes from the page's context so all images share one height.
                 image.SetBinding(VisualElement.HeightRequestProperty, new Binding("BindingContext.ImageHeightRequest", source: root.FindByName<object>("page")));
-                image.LoadingPlaceholder = (ImageSource) new FFImageLoading.Forms.ImageSourceConverter().ConvertFromInvariantString("nodisponible_v.jpg");
+                image.LoadingPlaceholder = "nodisponible_v.jpg";
                 image.SetBinding(CachedImage.CacheDurationProperty, new Binding("BindingContext.ImageCacheDuration", source: root.FindByName<object>("page")));
                 grid.Children.Add(image);
 
@@ -43,8 +43,8 @@ namespace ObleNor.Views
                 {
                     ColumnDefinitions =
                     {
-                        new ColumnDefinition {Width = (GridLength) new GridLengthTypeConverter().ConvertFromInvariantString("*")},
-                        new ColumnDefinition {Width = (GridLength) new GridLengthTypeConverter().ConvertFromInvariantString("Auto")}
+                        new ColumnDefinition {Width = GridLength.Star},
+                        new ColumnDefinition {Width = GridLength.Auto}
                     }
                 };
                 headerGrid.SetValue(Grid.RowProperty, 1);

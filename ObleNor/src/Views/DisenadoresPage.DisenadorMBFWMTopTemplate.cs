@@ -34,7 +34,7 @@ namespace ObleNor.Views
 				{
 					VerticalOptions = LayoutOptions.Start,
 					Aspect = Aspect.AspectFit,
-					LoadingPlaceholder = (ImageSource)new FFImageLoading.Forms.ImageSourceConverter().ConvertFromInvariantString("nodisponible_v.jpg")
+					LoadingPlaceholder = "nodisponible_v.jpg"
 				};
 				Grid.SetRow(cachedImage, 0);
 				cachedImage.SetBinding(CachedImage.SourceProperty, "Item.Boceto");

@@ -41,7 +41,7 @@ namespace ObleNor.Views
 				// Height comes from the page's view model, so all rows share one height and follow
 				// its setting.
 				sketchImage.SetBinding (VisualElement.HeightRequestProperty, new Binding ("BindingContext.ImageHeightRequest", source: page));
-				sketchImage.LoadingPlaceholder = (ImageSource)new FFImageLoading.Forms.ImageSourceConverter ().ConvertFromInvariantString ("nodisponible_v.jpg");
+				sketchImage.LoadingPlaceholder = "nodisponible_v.jpg";
 				sketchImage.SetBinding (CachedImage.CacheDurationProperty, new Binding ("BindingContext.ImageCacheDuration", source: page));
 				itemGrid.Children.Add (sketchImage);
 
