@@ -32,7 +32,7 @@ namespace ObleNor.Views
                 image.SetBinding(CachedImage.SourceProperty, new Binding("Item.Boceto"));
                 // Margin depends on the entry's position in the flow row, via the Index of the
                 // wrapper.
-                image.SetBinding(View.MarginProperty, new Binding("Index", converter: (IValueConverter) root.GetResource("ItemIndexToMarginConverter")));
+                image.SetBinding(View.MarginProperty, new Binding("Index", converter: (IValueConverter) root.GetStaticResource("ItemIndexToMarginConverter")));
                 // Height comes from the page's context so all images share one height.
                 image.SetBinding(VisualElement.HeightRequestProperty, new Binding("BindingContext.ImageHeightRequest", source: root.FindByName<object>("page")));
                 image.LoadingPlaceholder = "nodisponible_v.jpg";
@@ -51,10 +51,10 @@ namespace ObleNor.Views
 
                 var labelName = new Label
                 {
-                    Style = (Style) root.GetResource("DisenadorNombreMiniLabelStyle"),
+                    Style = (Style) root.GetStaticResource("DisenadorNombreMiniLabelStyle"),
                     Margin = new Thickness(10, 0, 0, 0)
                 };
-                labelName.SetBinding(Label.TextProperty, new Binding("Item", converter: (IValueConverter) root.GetResource("DisenadorNombreCompletoConverter")));
+                labelName.SetBinding(Label.TextProperty, new Binding("Item", converter: (IValueConverter) root.GetStaticResource("DisenadorNombreCompletoConverter")));
                 labelName.SetValue(Grid.ColumnProperty, 0);
                 headerGrid.Children.Add(labelName);
 
@@ -66,7 +66,7 @@ namespace ObleNor.Views
                 };
                 // The star image is derived from the designer's ID through the converter; the binding
                 // only updates when Item.ID changes.
-                star.SetBinding(Image.SourceProperty, new Binding("Item.ID", converter: (IValueConverter) root.GetResource("DisenadorFavoritoToImageConverter")));
+                star.SetBinding(Image.SourceProperty, new Binding("Item.ID", converter: (IValueConverter) root.GetStaticResource("DisenadorFavoritoToImageConverter")));
                 star.SetValue(Grid.ColumnProperty, 1);
                 var tap = new TapGestureRecognizer();
                 // The cell's context is the wrapper, so the command is read from the page's
@@ -81,17 +81,6 @@ namespace ObleNor.Views
             
                 return grid;
             }
-        }
-
-        /// <summary>
-        /// Looks in the page's own resources first and falls back to the application's; the
-        /// fallback indexer throws if the key is absent there too.
-        /// </summary>
-        private object GetResource(string key)
-        {
-            if (Resources != null && Resources.TryGetValue(key, out var value))
-                return value;
-            return Application.Current.Resources[key];
         }
 
         #endregion

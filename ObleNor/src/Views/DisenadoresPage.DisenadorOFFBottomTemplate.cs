@@ -19,15 +19,6 @@ namespace ObleNor.Views
             /// </summary>
             internal object LoadDataTemplate()
             {
-                // Page resources win over application resources. A key found in neither makes the
-                // application indexer throw.
-                object FindResource(string key)
-                {
-                    if (root.Resources != null && root.Resources.TryGetValue(key, out var value))
-                        return value;
-                    return Application.Current.Resources[key];
-                }
-
                 var boceto = new CachedImage
                 {
                     VerticalOptions = LayoutOptions.Start,        // para respetar el margen izq (sin esto el layout lo expande para que ocupe todo el ancho)
@@ -36,7 +27,7 @@ namespace ObleNor.Views
                 };
                 Grid.SetRow(boceto, 0);
                 boceto.SetBinding(CachedImage.SourceProperty, new Binding("Item.Boceto"));
-                boceto.SetBinding(View.MarginProperty, new Binding("Index", converter: (IValueConverter)FindResource("ItemIndexToMarginConverter")));
+                boceto.SetBinding(View.MarginProperty, new Binding("Index", converter: (IValueConverter)root.GetStaticResource("ItemIndexToMarginConverter")));
                 // Bound to the page's own BindingContext, not the cell's, so every cell gets the same
                 // image height from the page view model.
                 boceto.SetBinding(VisualElement.HeightRequestProperty, new Binding("BindingContext.ImageHeightRequest", source: root));
@@ -47,10 +38,10 @@ namespace ObleNor.Views
                 var nombre = new Label
                 {
                     Margin = new Thickness(10, 0, 0, 0),
-                    Style = (Style)FindResource("DisenadorNombreMiniLabelStyle"),
+                    Style = (Style)root.GetStaticResource("DisenadorNombreMiniLabelStyle"),
                 };
                 Grid.SetColumn(nombre, 0);
-                nombre.SetBinding(Label.TextProperty, new Binding("Item", converter: (IValueConverter)FindResource("DisenadorNombreCompletoConverter")));
+                nombre.SetBinding(Label.TextProperty, new Binding("Item", converter: (IValueConverter)root.GetStaticResource("DisenadorNombreCompletoConverter")));
 
                 // boton favorito
                 var favoritoTap = new TapGestureRecognizer();
@@ -67,7 +58,7 @@ namespace ObleNor.Views
                 Grid.SetColumn(favorito, 1);
                 // The icon is picked from Item.ID alone, so a favourite change shows only when this
                 // binding is re-evaluated.
-                favorito.SetBinding(Image.SourceProperty, new Binding("Item.ID", converter: (IValueConverter)FindResource("DisenadorFavoritoToImageConverter")));
+                favorito.SetBinding(Image.SourceProperty, new Binding("Item.ID", converter: (IValueConverter)root.GetStaticResource("DisenadorFavoritoToImageConverter")));
                 favorito.GestureRecognizers.Add(favoritoTap);
 
                 // The star column takes the rest of the width and the auto column fits the icon, so a

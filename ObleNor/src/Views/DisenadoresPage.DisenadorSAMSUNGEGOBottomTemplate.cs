@@ -41,7 +41,7 @@ namespace ObleNor.Views
 				// The margin depends on the cell's position in the list, which the converter turns
 				// into a Thickness.
 				bocetoImage.SetBinding (View.MarginProperty,
-					new Binding ("Index", converter: (IValueConverter)root.FindStaticResource ("ItemIndexToMarginConverter")));
+					new Binding ("Index", converter: (IValueConverter)root.GetStaticResource ("ItemIndexToMarginConverter")));
 				// Height comes from the page's view model rather than the cell, so every sketch shares
 				// one height and a change to ImageHeightRequest resizes all cells.
 				bocetoImage.SetBinding (VisualElement.HeightRequestProperty,
@@ -55,11 +55,11 @@ namespace ObleNor.Views
 				footerGrid.ColumnDefinitions.Add (new ColumnDefinition { Width = GridLength.Auto });
 
 				var nombreLabel = new Label {
-					Style = (Style)root.FindStaticResource ("DisenadorNombreMiniLabelStyle"),
+					Style = (Style)root.GetStaticResource ("DisenadorNombreMiniLabelStyle"),
 					Margin = new Thickness (10, 0, 0, 0)
 				};
 				nombreLabel.SetBinding (Label.TextProperty,
-					new Binding ("Item", converter: (IValueConverter)root.FindStaticResource ("DisenadorNombreCompletoConverter")));
+					new Binding ("Item", converter: (IValueConverter)root.GetStaticResource ("DisenadorNombreCompletoConverter")));
 				Grid.SetColumn (nombreLabel, 0);
 				footerGrid.Children.Add (nombreLabel);
 
@@ -71,7 +71,7 @@ namespace ObleNor.Views
 				// Bound to Item.ID alone, so the icon is re-evaluated only when the ID changes;
 				// toggling a favourite without an ID change does not update it through this binding.
 				favoritoImage.SetBinding (Image.SourceProperty,
-					new Binding ("Item.ID", converter: (IValueConverter)root.FindStaticResource ("DisenadorFavoritoToImageConverter")));
+					new Binding ("Item.ID", converter: (IValueConverter)root.GetStaticResource ("DisenadorFavoritoToImageConverter")));
 				Grid.SetColumn (favoritoImage, 1);
 
 				var favoritoTap = new TapGestureRecognizer ();
@@ -87,15 +87,6 @@ namespace ObleNor.Views
 
 				return itemGrid;
 			}
-		}
-
-		private object FindStaticResource (string key)
-		{
-			// Page resources win; otherwise the application dictionary is used, and its indexer
-			// throws if the key is absent there too.
-			if (Resources != null && Resources.TryGetValue (key, out object value))
-				return value;
-			return Application.Current.Resources [key];
 		}
 	}
 }

@@ -31,7 +31,7 @@ namespace ObleNor.Views
 				boceto.SetBinding(CachedImage.SourceProperty, new Binding("Item.Boceto"));
 				boceto.SetBinding(View.MarginProperty, new Binding("Index")
 				{
-					Converter = (IValueConverter)root.FindResource("ItemIndexToMarginConverter")
+					Converter = (IValueConverter)root.GetStaticResource("ItemIndexToMarginConverter")
 				});
 				// The source is set to this page, so the height comes from the page's view model
 				// rather than the tile's own context; every tile shares one height.
@@ -46,12 +46,12 @@ namespace ObleNor.Views
 
 				var lblDesignerName = new Label
 				{
-					Style = (Style)root.FindResource("DisenadorNombreMiniLabelStyle"),
+					Style = (Style)root.GetStaticResource("DisenadorNombreMiniLabelStyle"),
 					Margin = new Thickness(10, 0, 0, 0)
 				};
 				lblDesignerName.SetBinding(Label.TextProperty, new Binding("Item")
 				{
-					Converter = (IValueConverter)root.FindResource("DisenadorNombreCompletoConverter")
+					Converter = (IValueConverter)root.GetStaticResource("DisenadorNombreCompletoConverter")
 				});
 				Grid.SetColumn(lblDesignerName, 0);
 				stackButtons.Children.Add(lblDesignerName);
@@ -66,7 +66,7 @@ namespace ObleNor.Views
 				// toggle alone does not re-run the converter.
 				imageBookmark.SetBinding(Image.SourceProperty, new Binding("Item.ID")
 				{
-					Converter = (IValueConverter)root.FindResource("DisenadorFavoritoToImageConverter")
+					Converter = (IValueConverter)root.GetStaticResource("DisenadorFavoritoToImageConverter")
 				});
 				Grid.SetColumn(imageBookmark, 1);
 
@@ -83,15 +83,6 @@ namespace ObleNor.Views
 				grid.Children.Add(stackButtons);
 				return grid;
 			}
-		}
-
-		private object FindResource(string key)
-		{
-			// Page resources take precedence; otherwise the application resources are used, and a
-			// missing key there throws.
-			if (Resources != null && Resources.TryGetValue(key, out var value))
-				return value;
-			return Application.Current.Resources[key];
 		}
 	}
 }
