@@ -202,7 +202,7 @@ namespace ObleNor.ViewModels
 
                     #endregion
 
-                    #region SAMUNGEGO
+                    #region SAMSUNGEGO
 
                     var eventosSAMSUNGEGO = items.Where(e => e.Seccion == AppResources.SECCION_SAMSUNGEGO);
 

@@ -184,7 +184,7 @@ namespace ObleNor.ViewModels
 
         #endregion Commands
 
-        #region Contructor
+        #region Constructor
 
         public DisenadorDetalleViewModel(INavigationService navigationService,
         IDataStoreExtended<Disenador> dataStoreService,

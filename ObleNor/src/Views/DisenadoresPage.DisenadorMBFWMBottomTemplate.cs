@@ -39,7 +39,7 @@ namespace ObleNor.Views
                 image.SetBinding(CachedImage.CacheDurationProperty, new Binding("BindingContext.ImageCacheDuration", source: root.FindByName<object>("page")));
                 grid.Children.Add(image);
 
-                var headerGrid = new Grid
+                var footerGrid = new Grid
                 {
                     ColumnDefinitions =
                     {
@@ -47,7 +47,7 @@ namespace ObleNor.Views
                         new ColumnDefinition {Width = GridLength.Auto}
                     }
                 };
-                headerGrid.SetValue(Grid.RowProperty, 1);
+                footerGrid.SetValue(Grid.RowProperty, 1);
 
                 var labelName = new Label
                 {
@@ -56,7 +56,7 @@ namespace ObleNor.Views
                 };
                 labelName.SetBinding(Label.TextProperty, new Binding("Item", converter: (IValueConverter) root.GetStaticResource("DisenadorNombreCompletoConverter")));
                 labelName.SetValue(Grid.ColumnProperty, 0);
-                headerGrid.Children.Add(labelName);
+                footerGrid.Children.Add(labelName);
 
                 var star = new Image
                 {
@@ -76,8 +76,8 @@ namespace ObleNor.Views
                 // than just the designer.
                 tap.SetBinding(TapGestureRecognizer.CommandParameterProperty, new Binding("."));
                 star.GestureRecognizers.Add(tap);
-                headerGrid.Children.Add(star);
-                grid.Children.Add(headerGrid);
+                footerGrid.Children.Add(star);
+                grid.Children.Add(footerGrid);
             
                 return grid;
             }

@@ -7,7 +7,7 @@ namespace ObleNor.Views
 {
     public partial class DisenadoresPage : ViewPageBase
     {
-        #region @@ DataTemplate @@
+        #region DataTemplate
 
         private sealed class DisenadorOFFBottomTemplate
         {

@@ -39,10 +39,10 @@ namespace ObleNor.Views
 				boceto.SetBinding(CachedImage.CacheDurationProperty, new Binding("BindingContext.ImageCacheDuration", source: root));
 				grid.Children.Add(boceto);
 
-				var stackButtons = new Grid();
-				Grid.SetRow(stackButtons, 1);
-				stackButtons.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) });
-				stackButtons.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Auto });
+				var footerGrid = new Grid();
+				Grid.SetRow(footerGrid, 1);
+				footerGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) });
+				footerGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Auto });
 
 				var lblDesignerName = new Label
 				{
@@ -54,7 +54,7 @@ namespace ObleNor.Views
 					Converter = (IValueConverter)root.GetStaticResource("DisenadorNombreCompletoConverter")
 				});
 				Grid.SetColumn(lblDesignerName, 0);
-				stackButtons.Children.Add(lblDesignerName);
+				footerGrid.Children.Add(lblDesignerName);
 
 				var imageBookmark = new Image
 				{
@@ -78,9 +78,9 @@ namespace ObleNor.Views
 				// receives the same object the tile is bound to.
 				imageBookmarkGesture.SetBinding(TapGestureRecognizer.CommandParameterProperty, new Binding("."));
 				imageBookmark.GestureRecognizers.Add(imageBookmarkGesture);
-				stackButtons.Children.Add(imageBookmark);
+				footerGrid.Children.Add(imageBookmark);
 
-				grid.Children.Add(stackButtons);
+				grid.Children.Add(footerGrid);
 				return grid;
 			}
 		}
