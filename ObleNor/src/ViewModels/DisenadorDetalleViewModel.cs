@@ -29,7 +29,7 @@ namespace ObleNor.ViewModels
         private double _imagePortadaHeightRequest;
         private double _videoHeightRequest;
         private double _imageHeightRequest;
-        private TimeSpan _imageCacheDuration = TimeSpan.FromSeconds(0);
+        private TimeSpan _imageCacheDuration = TimeSpan.Zero;
 
         private ObservableCollection<Grouping<DateTime, CitaDisenador>> _citasGrouped;
         private ObservableCollection<FotoColeccion> _fotos;

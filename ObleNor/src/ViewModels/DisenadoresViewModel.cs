@@ -35,7 +35,7 @@ namespace ObleNor.ViewModels
         /// <summary>
         /// This is zero until the constructor copies App.ImageCacheDuration into it.
         /// </summary>
-        TimeSpan _imageCacheDuration = TimeSpan.FromSeconds(0);
+        TimeSpan _imageCacheDuration = TimeSpan.Zero;
 
         public ObservableCollection<Grouping<string, Disenador>> DisenadoresGrouped
         {

@@ -35,7 +35,7 @@ namespace ObleNor.ViewModels
         /// <summary>
         /// Zero until the constructor copies the app-wide cache duration in.
         /// </summary>
-        TimeSpan _imageCacheDuration = TimeSpan.FromSeconds(0);
+        TimeSpan _imageCacheDuration = TimeSpan.Zero;
         public TimeSpan ImageCacheDuration
         {
             get => _imageCacheDuration;
