@@ -21,12 +21,10 @@ namespace ObleNor.Views
         {
             var resources = new ResourceDictionary();
 
-            var citaDisenadorLoader = new CitaDisenadorTemplateLoader { root = this };
-            var citaDisenadorTemplate = new DataTemplate(citaDisenadorLoader.LoadDataTemplate);
+            var citaDisenadorTemplate = new DataTemplate(new CitaDisenadorTemplateLoader { root = this }.LoadDataTemplate);
             resources.Add("CitaDisenadorTemplate", citaDisenadorTemplate);
 
-            var citaLoader = new CitaTemplateLoader { root = this };
-            var citaTemplate = new DataTemplate(citaLoader.LoadDataTemplate);
+            var citaTemplate = new DataTemplate(new CitaTemplateLoader { root = this }.LoadDataTemplate);
             resources.Add("CitaTemplate", citaTemplate);
 
             var citaTemplateSelector = new CitaTemplateSelector
@@ -102,23 +100,17 @@ namespace ObleNor.Views
             var principalListView = CreateCitasListView("CitasMellaVoGrouped", citaTemplateSelector);
             principalListView.Margin = new Thickness(20);
             var principalTabItem = new TabItem { HeaderText = TranslateText("SECCION_PELSALIN"), Content = principalListView };
-            var principalHeaderLoader = new PrincipalGroupHeaderTemplateLoader { root = this };
-            var principalHeaderTemplate = new DataTemplate(principalHeaderLoader.LoadDataTemplate);
-            principalListView.GroupHeaderTemplate = principalHeaderTemplate;
+            principalListView.GroupHeaderTemplate = new DataTemplate(new PrincipalGroupHeaderTemplateLoader { root = this }.LoadDataTemplate);
             tabView.ItemSource.Add(principalTabItem);
 
             var offListView = CreateCitasListView("CitasOFFGrouped", citaTemplateSelector);
             var offTabItem = new TabItem { HeaderText = TranslateText("SECCION_OFF"), Content = offListView };
-            var offHeaderLoader = new OffGroupHeaderTemplateLoader { root = this };
-            var offHeaderTemplate = new DataTemplate(offHeaderLoader.LoadDataTemplate);
-            offListView.GroupHeaderTemplate = offHeaderTemplate;
+            offListView.GroupHeaderTemplate = new DataTemplate(new OffGroupHeaderTemplateLoader { root = this }.LoadDataTemplate);
             tabView.ItemSource.Add(offTabItem);
 
             var egoListView = CreateCitasListView("CitasSAMSUNGEGOGrouped", citaTemplateSelector);
             var egoTabItem = new TabItem { HeaderText = "EGO", Content = egoListView };
-            var egoHeaderLoader = new EgoGroupHeaderTemplateLoader { root = this };
-            var egoHeaderTemplate = new DataTemplate(egoHeaderLoader.LoadDataTemplate);
-            egoListView.GroupHeaderTemplate = egoHeaderTemplate;
+            egoListView.GroupHeaderTemplate = new DataTemplate(new EgoGroupHeaderTemplateLoader { root = this }.LoadDataTemplate);
             tabView.ItemSource.Add(egoTabItem);
 
             calendarioLayout.Children.Add(tabView);
